@@ -1,0 +1,34 @@
+using System.Xml.Linq;
+using UnityEngine;
+
+public class Resp20002 : IResp
+{
+	
+	
+	public string Create(string content)
+	{
+		XElement ele = XElement.Parse(content);
+		
+		XElement head = ele.Element("head");
+		XElement id = head.Element("id");
+		
+		string id19001 = id.Value;
+		Debug.Log("<Resp20002><Create><id>" + id19001);
+		
+		if (id19001 == "21001")
+		{
+			int itemKey = 20001;
+
+			while(PlayerPrefs.HasKey("" + itemKey))
+			{
+				itemKey++;
+			}
+			
+			PlayerPrefs.DeleteKey("" + (itemKey - 1));
+
+		}
+		return id19001;
+	}
+	
+	
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Both Unity callbacks are empty, so this component does nothing.
+/// </summary>
+public class Test : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	
+	}
+}
