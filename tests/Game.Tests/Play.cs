@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using AssemblyCSharp;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Loads the scene as the player does, on fresh PlayerPrefs and fresh script statics.</summary>
+static class Play
+{
+	/// <summary>A loopback port where nothing listens: the game runs without its server.</summary>
+	public const string NoServer = "http://127.0.0.1:9";
+
+	/// <summary>PlayerPrefs of a player who has had today's free draw: the game opens on the start screen.</summary>
+	public static Dictionary<string, object> DrawnToday(params object[] more)
+	{
+		Dictionary<string, object> prefs = new Dictionary<string, object>
+		{
+			{ "Year", DateTime.Now.Year }, { "Month", DateTime.Now.Month }, { "Day", DateTime.Now.Day },
+		};
+		for (int i = 0; i + 1 < more.Length; i += 2)
+			prefs[(string)more[i]] = more[i + 1];
+		return prefs;
+	}
+
+	public static unsafe void Fresh(Dictionary<string, object> prefs = null, string proxy = NoServer)
+	{
+		Console.SetOut(Environment.GetEnvironmentVariable("TEST_LOG") == null ? TextWriter.Null : new StreamWriter(Environment.GetEnvironmentVariable("TEST_LOG"), true) { AutoFlush = true });
+		HttpClient.DefaultProxy = new WebProxy(proxy);
+		foreach (Type t in typeof(Game).Assembly.GetTypes().Where(t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")))
+		{
+			FieldInfo[] statics = t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.Where(f => !f.IsLiteral).ToArray();
+			if (statics.Length == 0 || statics.Any(f => f.IsInitOnly))
+				continue;
+			foreach (FieldInfo f in statics)
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			// Runs the static initializers again, as a new run of the game would.
+			if (t.TypeInitializer != null)
+				((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
+		}
+		Engine.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
+		File.WriteAllText(Engine.PrefsFile, System.Text.Json.JsonSerializer.Serialize(prefs ?? new Dictionary<string, object>()));
+		Player.LoadScene();
+	}
+
+	public static string Do(params string[] commands)
+	{
+		return string.Concat(commands.Select(Player.Do));
+	}
+
+	public static string Label(string path) { return Engine.Lookup(path).GetComponent<UILabel>().text; }
+
+	public static bool Shown(string path)
+	{
+		GameObject go = Engine.Lookup(path);
+		return go != null && go.activeInHierarchy;
+	}
+}
