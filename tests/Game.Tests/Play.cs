@@ -55,6 +55,35 @@ static class Play
 		return string.Concat(commands.Select(Player.Do));
 	}
 
+	/// <summary>Presses a fruit whose joined group of one type has at least the given size, and releases it.</summary>
+	public static int Link(int atLeast = 3)
+	{
+		for (int r = 0; r < GridPositions.MAX_COORD.Row; r++)
+			for (int c = 0; c < GridPositions.MAX_COORD.Column; c++)
+			{
+				Fruit f = FruitMgr.Instance.GetFruits(r, c);
+				int size = Group(f).Count;
+				if (size < atLeast)
+					continue;
+				Vector3 p = f.transform.position;
+				Do(FormattableString.Invariant($"press {p.x} {p.y}"), "release");
+				return size;
+			}
+		return 0;
+	}
+
+	/// <summary>The fruits joined to this one through neighbours of its type.</summary>
+	public static HashSet<Fruit> Group(Fruit start)
+	{
+		HashSet<Fruit> group = new HashSet<Fruit> { start };
+		Stack<Fruit> todo = new Stack<Fruit>(group);
+		while (todo.Count > 0)
+			foreach (Fruit n in FruitMgr.Instance.GetAdjacentFruits(todo.Pop()))
+				if (n.Type == start.Type && group.Add(n))
+					todo.Push(n);
+		return group;
+	}
+
 	public static string Label(string path) { return Engine.Lookup(path).GetComponent<UILabel>().text; }
 
 	public static bool Shown(string path)
