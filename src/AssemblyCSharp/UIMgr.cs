@@ -29,6 +29,7 @@ public class UIMgr : MonoBehaviour
 	private UI_End m_uiEnd;
 	private UI_Buy m_uiBuy;
 	private UI_Countdown m_uiCountdown;
+	private UI_SetName m_uiSetName;
 	public bool is_runAgain;
 	
 	#region 1.Unity method
@@ -50,6 +51,7 @@ public class UIMgr : MonoBehaviour
 		m_Tool = new UI_Tool ();
 		m_uiBDiams = new UI_buyDiamonds();
 		m_uiBuy = new UI_Buy();
+		m_uiSetName = new UI_SetName();
 		utils = gameObject.AddComponent<HttpUnit>();
 	}
 
@@ -67,6 +69,7 @@ public class UIMgr : MonoBehaviour
 		m_Award.Start ();
 		m_Tool.Start ();
 		m_uiBuy.Start ();
+		m_uiSetName.initUI ();
 		Debug.Log ("uiStart---------------");
 	}
 
@@ -108,6 +111,9 @@ public class UIMgr : MonoBehaviour
 			break;
 		case GameState.GameRanking:
 			m_uiRank.Update();
+			break;
+		case GameState.SetName:
+			m_uiSetName.Update();
 			break;
 		case GameState.LuckDraw:
 			m_uiLuck.Update();
@@ -178,6 +184,12 @@ public class UIMgr : MonoBehaviour
 	/// </summary>
 	public void GteIndexListFromHttp()
 	{
+		Req19002 request19002 = new Req19002 ();
+		string url = DataManager.Instance.gameserver + "/Ranking?";
+		Dictionary<string, string> para = request19002.Create();
+		StartCoroutine(utils.POST(url, para, (string content) =>{
+			GetIndexListFromHttpCallBack (content);
+		}));
 	}
 	
 	private void GetIndexListFromHttpCallBack(string content)
@@ -450,6 +462,9 @@ public class UIMgr : MonoBehaviour
 			break;
 		case GameState.GameRanking:
 			m_uiRank.ShowWindow (true);
+			break;
+		case GameState.SetName:
+			m_uiSetName.ShowWindow (true);
 			break;
 		case GameState.byDiamonds:
 			m_uiBDiams.ShowWindow (true);

@@ -35,6 +35,7 @@ namespace AssemblyCSharp
 			m_ShowMyScore = new NumberShow_Incrementing ();
 			m_ShowMyScore.setUIlabel (m_window.Find ("Lbl_Score").GetComponent<UILabel> ());
 			UIEventListener.Get(m_window.Find("Button").gameObject).onClick += ReturnToMain;
+			UIEventListener.Get(m_window.Find("Button_SetName").gameObject).onClick += SetName;
 		}
 
 		public void Update(){

@@ -53,11 +53,13 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Adds one row per entry without clearing first, so calling it twice before
-		/// ShowWindow(false) duplicates every row.
+		/// Adds one row per entry, after clearing the rows of an earlier fetch, so each entry shows once.
 		/// </summary>
 		public void InitRankList()
 		{
+			m_RankListGread.DetachChildren();
+			Ranklist.ForEach(GameObject.Destroy);
+			Ranklist.Clear();
 			for(int i=0;i<DataManager.Instance.RankList.Count;i++)
 			{
 				// Each row is a clone of the Player1 template, which stays in place and is never

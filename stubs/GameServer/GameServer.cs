@@ -19,7 +19,7 @@ public class GameServer
 		public int Score;
 	}
 
-	/// <summary>Each key's best score and its name, best first; equal scores keep the order they came in.</summary>
+	/// <summary>Each key's best score with the name last sent with it, best first; equal scores keep the order they came in.</summary>
 	public readonly List<Entry> Ranking = new List<Entry>();
 	public readonly List<IFormCollection> Contexts = new List<IFormCollection>();
 	public readonly List<IFormCollection> Trades = new List<IFormCollection>();
@@ -76,7 +76,7 @@ public class GameServer
 			if (form["command"] != "submit" || string.IsNullOrEmpty(form["key"]) || !int.TryParse(form["score"], out score))
 				return Results.BadRequest();
 			Entry entry = Ranking.FirstOrDefault(e => e.Key == form["key"]);
-			if (entry == null || score > entry.Score)
+			if (entry == null || score >= entry.Score)
 			{
 				Ranking.Remove(entry);
 				entry = new Entry { Key = form["key"], Name = form["name"], Score = score };

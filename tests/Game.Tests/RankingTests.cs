@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using AssemblyCSharp;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The name page and the world ranking, after a game over.</summary>
+public class RankingTests : IDisposable
+{
+	const string SetName = "UIMgr/Camera/Page_SetName/Panel/";
+	const string Rank = "UIMgr/Camera/Page_Ranking/Panel/Temp/";
+	readonly GameServer server = GameServer.Start("http://127.0.0.1:0");
+
+	public void Dispose() { server.Stop(); }
+
+	void ToNamePage()
+	{
+		Play.Do("click UIMgr/Camera/start/Panel/Button_start", "wait 75", "click UIMgr/Camera/ShowScore/Panel/Button_SetName", "wait 1");
+		Assert.True(Play.Shown(SetName + "Temp/Button_ok"));
+	}
+
+	[Fact]
+	public void AnEmptyNameShowsTheHintAndSendsNothing()
+	{
+		Play.Fresh(Play.DrawnToday(), server.Url);
+		ToNamePage();
+		int submits = server.Ranking.Count;
+		Play.Do("click " + SetName + "Temp/Button_ok", "wait 1");
+		Assert.True(Play.Shown(SetName + "tishi"));
+		Assert.Equal(GameState.SetName, Game.Instance.GameNowState);
+		Assert.DoesNotContain(server.Ranking, e => e.Name != "xxxx");
+
+		Play.Do("click " + SetName + "Temp/Button_Cancel", "wait 1");
+		Assert.False(Play.Shown(SetName));
+		Assert.Equal(GameState.GameStart, Game.Instance.GameNowState);
+	}
+
+	[Fact]
+	public void ANameGoesToTheServerAndTheRankingShowsTheBestList()
+	{
+		server.Ranking.Add(new GameServer.Entry { Key = "a", Name = "ann", Score = 900 });
+		server.Ranking.Add(new GameServer.Entry { Key = "b", Name = "ben", Score = 500 });
+		Play.Fresh(Play.DrawnToday(), server.Url);
+		// The wheel button fetches the list once already.
+		Play.Do("wait 0.2", "click UIMgr/Camera/start/Panel/luckDraw", "wait 0.2", "click UIMgr/Camera/luckDraw/Panel/Butt_cancl");
+		ToNamePage();
+		Play.Do("type " + SetName + "Temp/Input/NameLabel bob", "click " + SetName + "Temp/Button_ok", "wait 1");
+		Assert.False(Play.Shown(SetName));
+		Assert.Equal("bob", server.Ranking.Single(e => e.Key == DataManager.Instance.GUID).Name);
+
+		string screen = Play.Do("show");
+		string[] rows = screen.Split('\n').Where(l => l.StartsWith(Rank + "Scroll_View/Grid/") && l.Contains("/name: ")).ToArray();
+		Assert.Equal(new[] { "ann", "ben", "bob" }, rows.Select(l => l.Substring(l.IndexOf(": ") + 2)));
+		Assert.Contains(Rank + "Scroll_View/Grid/3/Number: 3", screen);
+		Assert.Contains(Rank + "my/name: bob", screen);
+		Assert.Contains(Rank + "my/Number: 3", screen);
+		Assert.Contains(Rank + "my/Score: 0", screen);
+
+		Play.Do("click " + Rank + "Button", "wait 1");
+		Assert.False(Play.Shown(Rank));
+		Assert.Equal(GameState.GameStart, Game.Instance.GameNowState);
+	}
+}
