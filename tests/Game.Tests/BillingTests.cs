@@ -6,13 +6,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Each purchase reaches the activity stand-in, comes back unpaid, grants nothing and posts its trade record.</summary>
-public class BillingTests : IDisposable
+public class BillingTests : WithServer
 {
 	const string Start = "UIMgr/Camera/start/Panel/";
 	const string Wheel = "UIMgr/Camera/luckDraw/Panel/";
-	readonly GameServer server = GameServer.Start("http://127.0.0.1:0");
-
-	public void Dispose() { server.Stop(); }
 
 	void Unpaid(string billingNo, string money)
 	{

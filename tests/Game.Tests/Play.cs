@@ -92,3 +92,11 @@ static class Play
 		return go != null && go.activeInHierarchy;
 	}
 }
+
+/// <summary>A test with the game server stand-in of its own on loopback.</summary>
+public abstract class WithServer : IDisposable
+{
+	protected readonly GameServer server = GameServer.Start("http://127.0.0.1:0");
+
+	public void Dispose() { server.Stop(); }
+}

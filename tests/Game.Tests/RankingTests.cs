@@ -5,13 +5,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The name page and the world ranking, after a game over.</summary>
-public class RankingTests : IDisposable
+public class RankingTests : WithServer
 {
 	const string SetName = "UIMgr/Camera/Page_SetName/Panel/";
 	const string Rank = "UIMgr/Camera/Page_Ranking/Panel/Temp/";
-	readonly GameServer server = GameServer.Start("http://127.0.0.1:0");
-
-	public void Dispose() { server.Stop(); }
 
 	void ToNamePage()
 	{

@@ -5,11 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The game's HTTP jobs against the server stand-in on loopback.</summary>
-public class ServerTests : IDisposable
+public class ServerTests : WithServer
 {
-	readonly GameServer server = GameServer.Start("http://127.0.0.1:0");
-
-	public void Dispose() { server.Stop(); }
 
 	[Fact]
 	public void BootTakesTheAddressAndShowsThePlaceAndBestTheServerAnswered()
