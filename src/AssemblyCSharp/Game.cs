@@ -649,6 +649,9 @@ namespace AssemblyCSharp
                         {
                             FruitMgr.Instance.CheckPlayable();
                         }
+                        // A board with no move has just been cleared for a refill: nothing to hint.
+                        if (FruitMgr.Instance.CanTouchFruit == null)
+                            return;
 
                         FruitMgr.Instance.AddCanTouchFruit(FruitMgr.Instance.CanTouchFruit);
 

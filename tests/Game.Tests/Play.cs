@@ -50,6 +50,14 @@ static class Play
 		Player.LoadScene();
 	}
 
+	/// <summary>From the start screen into a running round.</summary>
+	public static void Round(params object[] prefs)
+	{
+		Fresh(DrawnToday(prefs));
+		Do("click UIMgr/Camera/start/Panel/Button_start", "wait 4");
+		Assert.Equal(GameState.Gameing, Game.Instance.GameNowState);
+	}
+
 	public static string Do(params string[] commands)
 	{
 		return string.Concat(commands.Select(Player.Do));
@@ -82,6 +90,41 @@ static class Play
 				if (n.Type == start.Type && group.Add(n))
 					todo.Push(n);
 		return group;
+	}
+
+	/// <summary>Gives the board fruit types with no two neighbours alike: no move is left.</summary>
+	public static void DeadBoard()
+	{
+		for (int r = 0; r < GridPositions.MAX_COORD.Row; r++)
+			for (int c = 0; c < GridPositions.MAX_COORD.Column; c++)
+				FruitMgr.Instance.GetFruits(r, c).Type = (FruitType)(-1);
+		for (int r = 0; r < GridPositions.MAX_COORD.Row; r++)
+			for (int c = 0; c < GridPositions.MAX_COORD.Column; c++)
+			{
+				Fruit f = FruitMgr.Instance.GetFruits(r, c);
+				List<FruitType> near = FruitMgr.Instance.GetAdjacentFruits(f).Select(n => n.Type).ToList();
+				f.Type = Enumerable.Range(0, 5).Select(t => (FruitType)t).First(t => !near.Contains(t));
+			}
+	}
+
+	public static T Get<T>(object target, string field)
+	{
+		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+
+	public static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	public static AudioSource Sound(string name)
+	{
+		return GameObject.Find("SoundMgr").GetComponentsInChildren<AudioSource>().First(a => a.clip.name == name);
+	}
+
+	public static int ShownFruits()
+	{
+		return FruitMgr.Instance.GetComponentsInChildren<Fruit>().Count(f => f.gameObject.activeInHierarchy);
 	}
 
 	public static string Label(string path) { return Engine.Lookup(path).GetComponent<UILabel>().text; }
