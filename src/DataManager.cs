@@ -445,7 +445,7 @@ public class DataManager
                             Instance.packageNum1--;
                             // The state goes to NotReady before the tools are granted, because
                             // NotReady resets TIME_LIMIT and ThreeTypeTime and would undo them.
-                            Game.Instance.ChangeState(GameState.NotReady);
+                            StartOrContinue();
                             setTools(static_tools [i]);
                         }
                         else
@@ -461,7 +461,7 @@ public class DataManager
                         if (Instance.packageNum2 > 0)
                         {
                             Instance.packageNum2--;
-                            Game.Instance.ChangeState(GameState.NotReady);
+                            StartOrContinue();
                             setTools(static_tools [i]);
                         }
                         else
@@ -477,7 +477,7 @@ public class DataManager
                         if (Instance.packageNum3 > 0)
                         {
                             Instance.packageNum3--;
-                            Game.Instance.ChangeState(GameState.NotReady);
+                            StartOrContinue();
                             setTools(static_tools [i]);
                         }
                         else
@@ -496,6 +496,18 @@ public class DataManager
             }
         }
 
+    }
+
+    /// <summary>
+    /// From the round's tool menu play goes on, as after a bought pack; from the start screen the
+    /// countdown of a new round begins.
+    /// </summary>
+    void StartOrContinue()
+    {
+        if (Game.Instance.GameNowState == GameState.BuyTool)
+            Game.Instance.BuyToolContinue();
+        else
+            Game.Instance.ChangeState(GameState.NotReady);
     }
 
     public bool Reset

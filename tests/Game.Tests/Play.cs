@@ -58,6 +58,12 @@ static class Play
 		Assert.Equal(GameState.Gameing, Game.Instance.GameNowState);
 	}
 
+	/// <summary>A wait command for that many seconds.</summary>
+	public static string Wait(float seconds)
+	{
+		return "wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
+
 	public static string Do(params string[] commands)
 	{
 		return string.Concat(commands.Select(Player.Do));
