@@ -247,7 +247,7 @@ public class UIMgr : MonoBehaviour
 		Debug.Log ("转动结束" + m_uiLuck.luckId);
 		switch(m_uiLuck.luckId){
 			case 1:
-				DataManager.Instance.packageNum3 ++;
+				DataManager.Instance.packageNum1 ++;
 				break;
 			case 2:
 				if(DataManager.Instance.myLife >= 5) {
@@ -260,7 +260,7 @@ public class UIMgr : MonoBehaviour
 				DataManager.Instance.Diamonds += 10;
 				break;
 			case 4:
-				DataManager.Instance.packageNum2 += 1;
+				DataManager.Instance.packageNum3 += 1;
 				break;
 			case 5:
 				DataManager.Instance.Diamonds += 3;
