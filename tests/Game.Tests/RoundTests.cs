@@ -16,6 +16,7 @@ public class RoundTests
 		int linked = Play.Link();
 		Assert.True(linked >= 3);
 		Assert.Equal(linked * 40 * 5, Game.Instance.Score);
+		Assert.Equal("+" + Game.Instance.Score, GameObject.Find("ShowNumber").GetComponent<GUIText>().text);
 		Assert.Equal("1", Play.Label("UIMgr/Camera/Upper/Panel/Combo/ComboNum"));
 		Assert.True(Play.Shown("UIMgr/Camera/Upper/Panel/Combo"));
 		Play.Do("wait 1.5");
@@ -44,6 +45,12 @@ public class RoundTests
 		Assert.Equal(0.45f, Game.Instance.FeverEnergy, 4);
 		Assert.Equal(0, Game.Instance.Score);
 		Assert.StartsWith("Unselected_", lone.GetComponent<SpriteRenderer>().sprite.name);
+
+		// In fever a failed link ends it and empties the bar.
+		Play.Set(Game.Instance, "m_onFeverMode", true);
+		Play.Do(FormattableString.Invariant($"press {lone.transform.position.x} {lone.transform.position.y}"), "release");
+		Assert.False(Play.Get<bool>(Game.Instance, "m_onFeverMode"));
+		Assert.Equal(0f, Game.Instance.FeverEnergy);
 	}
 
 	[Fact]
