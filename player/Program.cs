@@ -120,10 +120,10 @@ public static class Player
 		foreach (GameObject go in Engine.Hierarchy().Where(o => o.activeInHierarchy))
 		{
 			string path = Engine.PathOf(go.transform);
-			UILabel label = go.GetComponentsInChildren<UILabel>().FirstOrDefault(l => l.gameObject == go);
-			GUIText guiText = go.GetComponentsInChildren<GUIText>().FirstOrDefault(l => l.gameObject == go);
+			UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
+			GUIText guiText = go.GetComponents<GUIText>().FirstOrDefault();
 			string text = label != null ? label.text : guiText != null ? guiText.text : "";
-			if (go.GetComponentsInChildren<Fruit>().Any(f => f.gameObject == go))
+			if (go.GetComponents<Fruit>().Any())
 				screen.AppendFormat(CultureInfo.InvariantCulture, "fruit {0} at {1:F2} {2:F2}\n", go.name, go.transform.position.x, go.transform.position.y);
 			else if (text.Length > 0)
 				screen.Append(path + ": " + text + "\n");

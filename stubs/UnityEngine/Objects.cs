@@ -139,12 +139,18 @@ namespace UnityEngine
 			return null;
 		}
 
+		public T[] GetComponents<T>() where T : class
+		{
+			return components.Where(c => c is T && !c.destroyed).Select(c => c as T).ToArray();
+		}
+
+		/// <summary>Those of this object and its children that are active, as in Unity.</summary>
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
 			List<T> found = new List<T>();
-			foreach (Component c in components)
-				if (c is T && !c.destroyed)
-					found.Add(c as T);
+			if (!activeInHierarchy)
+				return found.ToArray();
+			found.AddRange(GetComponents<T>());
 			foreach (Transform child in transform.children)
 				found.AddRange(child.gameObject.GetComponentsInChildren<T>());
 			return found.ToArray();

@@ -43,16 +43,15 @@ public class iTween : MonoBehaviour
 
 	public static void Stop(GameObject target)
 	{
-		foreach (iTween t in target.GetComponentsInChildren<iTween>())
-			if (t.gameObject == target)
-				t.Finish();
+		foreach (iTween t in target.GetComponents<iTween>())
+			t.Finish();
 	}
 
 	/// <summary>A new tween replaces a running one of the same kind on the object, as iTween's conflict check does.</summary>
 	static void Launch(GameObject target, string kind, Hashtable args)
 	{
-		foreach (iTween t in target.GetComponentsInChildren<iTween>())
-			if (t.gameObject == target && t.kind == kind)
+		foreach (iTween t in target.GetComponents<iTween>())
+			if (t.kind == kind)
 				t.Finish();
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;

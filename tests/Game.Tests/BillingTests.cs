@@ -30,6 +30,10 @@ public class BillingTests : WithServer
 		Assert.Equal(GameState.GameStart, Game.Instance.GameNowState);
 		Assert.True(Play.Shown(Start + "Button_start"));
 		Assert.Equal(5, DataManager.Instance.myLife);
+
+		Play.Do("click " + Start + "lifePanel/Button_heardBy", "click UIMgr/Camera/buyLife/Panel/Button_cancl");
+		Assert.False(Play.Shown("UIMgr/Camera/buyLife/Panel"));
+		Assert.Equal(GameState.GameStart, Game.Instance.GameNowState);
 	}
 
 	[Fact]
@@ -48,12 +52,20 @@ public class BillingTests : WithServer
 		Unpaid("PAYCODE_11", "28");
 		Assert.Equal(GameState.GameStart, Game.Instance.GameNowState);
 		Assert.Equal(0, DataManager.Instance.Diamonds);
+
+		Play.Do("click " + Start + "Sp_diamondsB/Butt_diamondsl", "click UIMgr/Camera/buyDiamonds/Panel/Button_2", "click UIMgr/Camera/BuyConfirm/Panel/btn_No");
+		Assert.False(Play.Shown("UIMgr/Camera/BuyConfirm/Panel"));
+		Assert.Equal(GameState.GameStart, Game.Instance.GameNowState);
+		Assert.Equal(2, server.Trades.Count);
 	}
 
 	[Fact]
 	public void TheCheapPackGoesBackToTheWheel()
 	{
 		Play.Fresh(null, server.Url);
+		Play.Do("click " + Wheel + "Button", "click " + Wheel + "Panel_Cheap/btn_Close");
+		Assert.False(Play.Shown(Wheel + "Panel_Cheap"));
+		Assert.Equal(GameState.LuckDraw, Game.Instance.GameNowState);
 		Play.Do("click " + Wheel + "Button", "click " + Wheel + "Panel_Cheap/btn_Buy", "click UIMgr/Camera/BuyConfirm/Panel/btn_Yes");
 		Unpaid("<PAY_CODE_01>", "0.01");
 		Assert.Equal(GameState.LuckDraw, Game.Instance.GameNowState);
