@@ -45,6 +45,8 @@ static class Play
 			if (t.TypeInitializer != null)
 				((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
 		}
+		if (Engine.PrefsFile.Contains("game-tests-"))
+			File.Delete(Engine.PrefsFile);
 		Engine.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
 		File.WriteAllText(Engine.PrefsFile, System.Text.Json.JsonSerializer.Serialize(prefs ?? new Dictionary<string, object>()));
 		Player.LoadScene();

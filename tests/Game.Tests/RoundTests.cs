@@ -141,7 +141,11 @@ public class RoundScreensTests
 		Play.Do("click " + Start + "Button_start");
 		Assert.Equal(0, DataManager.Instance.myLifeBuy);
 		Assert.Equal(5, DataManager.Instance.myLifeTime);
-		Play.Do("wait 4");
+		Play.Do("wait 0.1");
+		Assert.Equal("3", Play.Label("UIMgr/Camera/Countdown/Panel/Time"));
+		Play.Do("wait 1");
+		Assert.Equal("2", Play.Label("UIMgr/Camera/Countdown/Panel/Time"));
+		Play.Do("wait 2.9");
 		Assert.Equal(GameState.Gameing, Game.Instance.GameNowState);
 		Assert.InRange(Game.Instance.CountDown, 58.5f, 60f);
 
