@@ -443,8 +443,8 @@ public class DataManager
                         if (Instance.packageNum1 > 0)
                         {
                             Instance.packageNum1--;
-                            // The state goes to NotReady before the tools are granted, because
-                            // NotReady resets TIME_LIMIT and ThreeTypeTime and would undo them.
+                            // The state changes before the tools are granted, because NotReady
+                            // resets TIME_LIMIT and ThreeTypeTime and would undo them.
                             StartOrContinue();
                             setTools(static_tools [i]);
                         }

@@ -21,7 +21,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static GameObject pressed;
 
-		public static int frameCount { get; private set; }
+		static int frameCount;
 		public static bool QuitRequested { get; internal set; }
 		/// <summary>The file that PlayerPrefs are kept in.</summary>
 		public static string PrefsFile = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");

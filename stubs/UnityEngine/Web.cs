@@ -18,7 +18,6 @@ namespace UnityEngine
 		readonly Task request;
 		public string error { get; private set; }
 		public string text { get; private set; }
-		public bool isDone { get { return request.IsCompleted; } }
 
 		public WWW(string url) : this(url, null) { }
 
