@@ -17,8 +17,9 @@ public class StartScreenTests
 		Play.Do("wait 0.1");
 		// 660 s away and 40 carried: two lives, and 100 s towards the next.
 		Assert.Equal(3, DataManager.Instance.myLifeTime);
-		Assert.Equal(100, PlayerPrefs.GetInt("Second"));
-		Assert.Equal("3:20", Play.Label(Start + "lifePanel/Label_Time"));
+		// The device's clock may tick a second on while the test runs.
+		Assert.InRange(PlayerPrefs.GetInt("Second"), 100, 101);
+		Assert.Matches("^3:(20|19)$", Play.Label(Start + "lifePanel/Label_Time"));
 		Assert.True(Play.Shown(Start + "heard3"));
 		Assert.False(Play.Shown(Start + "heard4"));
 		Assert.True(Play.Shown(Start + "package2/number"));
@@ -31,7 +32,7 @@ public class StartScreenTests
 		// The refill runs on the device's clock.
 		PlayerPrefs.SetString("StartTime", SecondsAgo(195));
 		Play.Do("wait 0.1");
-		Assert.Equal("0:05", Play.Label(Start + "lifePanel/Label_Time"));
+		Assert.Matches("^0:0[54]$", Play.Label(Start + "lifePanel/Label_Time"));
 		PlayerPrefs.SetString("StartTime", SecondsAgo(200));
 		Play.Do("wait 0.1");
 		Assert.Equal(4, DataManager.Instance.myLifeTime);
