@@ -224,7 +224,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Awake once and OnEnable, when the object is active.</summary>
-		internal virtual void Activate()
+		internal void Activate()
 		{
 			if (!gameObject.activeInHierarchy)
 				return;
