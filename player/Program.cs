@@ -60,18 +60,14 @@ public static class Player
 		switch (words.Length == 0 ? "" : words[0])
 		{
 			case "click":
+			case "type":
 				GameObject target = words.Length > 1 ? Engine.Lookup(words[1]) : null;
 				if (target == null || !target.activeInHierarchy)
-					output = "can't click " + (words.Length > 1 ? words[1] : "nothing") + ": not shown\n";
-				else
+					output = "can't " + words[0] + " " + (words.Length > 1 ? words[1] : "nothing") + ": not shown\n";
+				else if (words[0] == "click")
 					target.SendMessage("OnClick");
-				break;
-			case "type":
-				GameObject field = words.Length > 1 ? Engine.Lookup(words[1]) : null;
-				if (field == null || !field.activeInHierarchy)
-					output = "can't type into " + (words.Length > 1 ? words[1] : "nothing") + ": not shown\n";
 				else
-					field.GetComponent<UILabel>().text = words.Length > 2 ? words[2] : "";
+					target.GetComponent<UILabel>().text = words.Length > 2 ? words[2] : "";
 				break;
 			case "press":
 				GameObject hit = Engine.Press(new Vector3(Number(words, 1), Number(words, 2), 0));

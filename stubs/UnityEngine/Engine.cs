@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<int, Action>> nextFrame = new List<KeyValuePair<int, Action>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static GameObject pressed;
 
 		static int frameCount;
@@ -52,10 +52,15 @@ namespace UnityEngine
 		public static GameObject Lookup(string path)
 		{
 			string[] parts = path.Trim('/').Split('/');
-			Transform t = objects.Where(o => !o.destroyed && o.transform.parent == null && o.name == parts[0]).Select(o => o.transform).FirstOrDefault();
+			Transform t = Root(parts[0]);
 			for (int i = 1; i < parts.Length && t != null; i++)
 				t = t.children.FirstOrDefault(c => c.gameObject.name == parts[i] && !c.gameObject.destroyed);
 			return t == null ? null : t.gameObject;
+		}
+
+		internal static Transform Root(string name)
+		{
+			return objects.Where(o => !o.destroyed && o.transform.parent == null && o.name == name).Select(o => o.transform).FirstOrDefault();
 		}
 
 		/// <summary>Every object, each root followed by its children, depth first.</summary>
@@ -174,14 +179,13 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + "." + name;
 			MethodInfo m;
-			if (!methods.TryGetValue(key, out m))
+			if (!methods.TryGetValue((type, name), out m))
 			{
 				for (Type t = type; t != null && m == null; t = t.BaseType)
 					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 						.Where(x => x.Name == name).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-				methods[key] = m;
+				methods[(type, name)] = m;
 			}
 			return m;
 		}

@@ -175,8 +175,8 @@ namespace UnityEngine
 			if (name.Contains("/"))
 			{
 				string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
-				GameObject root = Engine.objects.FirstOrDefault(o => o.transform.parent == null && o.name == parts[0] && !o.destroyed);
-				Transform t = root == null ? null : root.transform.Find(parts[1]);
+				Transform root = Engine.Root(parts[0]);
+				Transform t = root == null ? null : root.Find(parts[1]);
 				return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
 			}
 			return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);

@@ -74,18 +74,24 @@ static class Play
 	/// <summary>Presses a fruit whose joined group of one type has at least the given size, and releases it.</summary>
 	public static int Link(int atLeast = 3)
 	{
+		foreach (Fruit f in Board())
+		{
+			int size = Group(f).Count;
+			if (size < atLeast)
+				continue;
+			Vector3 p = f.transform.position;
+			Do(FormattableString.Invariant($"press {p.x} {p.y}"), "release");
+			return size;
+		}
+		return 0;
+	}
+
+	/// <summary>The fruits in the board's cells, row by row.</summary>
+	public static IEnumerable<Fruit> Board()
+	{
 		for (int r = 0; r < GridPositions.MAX_COORD.Row; r++)
 			for (int c = 0; c < GridPositions.MAX_COORD.Column; c++)
-			{
-				Fruit f = FruitMgr.Instance.GetFruits(r, c);
-				int size = Group(f).Count;
-				if (size < atLeast)
-					continue;
-				Vector3 p = f.transform.position;
-				Do(FormattableString.Invariant($"press {p.x} {p.y}"), "release");
-				return size;
-			}
-		return 0;
+				yield return FruitMgr.Instance.GetFruits(r, c);
 	}
 
 	/// <summary>The fruits joined to this one through neighbours of its type.</summary>
@@ -103,16 +109,13 @@ static class Play
 	/// <summary>Gives the board fruit types with no two neighbours alike: no move is left.</summary>
 	public static void DeadBoard()
 	{
-		for (int r = 0; r < GridPositions.MAX_COORD.Row; r++)
-			for (int c = 0; c < GridPositions.MAX_COORD.Column; c++)
-				FruitMgr.Instance.GetFruits(r, c).Type = (FruitType)(-1);
-		for (int r = 0; r < GridPositions.MAX_COORD.Row; r++)
-			for (int c = 0; c < GridPositions.MAX_COORD.Column; c++)
-			{
-				Fruit f = FruitMgr.Instance.GetFruits(r, c);
-				List<FruitType> near = FruitMgr.Instance.GetAdjacentFruits(f).Select(n => n.Type).ToList();
-				f.Type = Enumerable.Range(0, 5).Select(t => (FruitType)t).First(t => !near.Contains(t));
-			}
+		foreach (Fruit f in Board())
+			f.Type = (FruitType)(-1);
+		foreach (Fruit f in Board())
+		{
+			List<FruitType> near = FruitMgr.Instance.GetAdjacentFruits(f).Select(n => n.Type).ToList();
+			f.Type = Enumerable.Range(0, 5).Select(t => (FruitType)t).First(t => !near.Contains(t));
+		}
 	}
 
 	public static T Get<T>(object target, string field)

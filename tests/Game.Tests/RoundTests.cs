@@ -37,7 +37,7 @@ public class RoundTests
 	{
 		Play.Round();
 		Play.Set(Game.Instance, "m_feverEnergy", 0.5f);
-		Fruit lone = Enumerable.Range(0, 49).Select(i => FruitMgr.Instance.GetFruits(i / 7, i % 7)).First(f => Play.Group(f).Count < 3);
+		Fruit lone = Play.Board().First(f => Play.Group(f).Count < 3);
 		Play.Do(FormattableString.Invariant($"press {lone.transform.position.x} {lone.transform.position.y}"));
 		Assert.True(Play.Sound("error").isPlaying);
 		Assert.StartsWith("gray_", lone.GetComponent<SpriteRenderer>().sprite.name);
