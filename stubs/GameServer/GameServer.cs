@@ -63,7 +63,7 @@ public class GameServer
 		return new XElement("ranking", new XElement("name", e.Name), new XElement("place", place), new XElement("score", e.Score));
 	}
 
-	/// <summary>submit keeps the key's best score with its name and answers its place; top answers the best ten.</summary>
+	/// <summary>submit keeps the key's best score with the name last sent and answers its place; top answers the best ten.</summary>
 	IResult Rank(HttpRequest request)
 	{
 		IFormCollection form = request.ReadFormAsync().Result;
@@ -82,6 +82,8 @@ public class GameServer
 				entry = new Entry { Key = form["key"], Name = form["name"], Score = score };
 				Ranking.Insert(Ranking.Count(e => e.Score >= score), entry);
 			}
+			else
+				entry.Name = form["name"];
 			return Reply("19001", Row(entry, Ranking.IndexOf(entry) + 1));
 		}
 	}

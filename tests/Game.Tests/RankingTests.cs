@@ -37,7 +37,8 @@ public class RankingTests : WithServer
 	{
 		server.Ranking.Add(new GameServer.Entry { Key = "a", Name = "ann", Score = 900 });
 		server.Ranking.Add(new GameServer.Entry { Key = "b", Name = "ben", Score = 500 });
-		Play.Fresh(Play.DrawnToday(), server.Url);
+		// The week's best, submitted at boot as xxxx, stays above this round's score.
+		Play.Fresh(Play.DrawnToday("HighestScore", 700), server.Url);
 		// The wheel button fetches the list once already.
 		Play.Do("wait 0.2", "click UIMgr/Camera/start/Panel/luckDraw", "wait 0.2", "click UIMgr/Camera/luckDraw/Panel/Butt_cancl");
 		ToNamePage();
@@ -47,11 +48,11 @@ public class RankingTests : WithServer
 
 		string screen = Play.Do("show");
 		string[] rows = screen.Split('\n').Where(l => l.StartsWith(Rank + "Scroll_View/Grid/") && l.Contains("/name: ")).ToArray();
-		Assert.Equal(new[] { "ann", "ben", "bob" }, rows.Select(l => l.Substring(l.IndexOf(": ") + 2)));
-		Assert.Contains(Rank + "Scroll_View/Grid/3/Number: 3", screen);
+		Assert.Equal(new[] { "ann", "bob", "ben" }, rows.Select(l => l.Substring(l.IndexOf(": ") + 2)));
+		Assert.Contains(Rank + "Scroll_View/Grid/2/Score: 700", screen);
 		Assert.Contains(Rank + "my/name: bob", screen);
-		Assert.Contains(Rank + "my/Number: 3", screen);
-		Assert.Contains(Rank + "my/Score: 0", screen);
+		Assert.Contains(Rank + "my/Number: 2", screen);
+		Assert.Contains(Rank + "my/Score: 700", screen);
 
 		Play.Do("click " + Rank + "Button", "wait 1");
 		Assert.False(Play.Shown(Rank));
