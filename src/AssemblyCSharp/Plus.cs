@@ -74,9 +74,11 @@ namespace AssemblyCSharp
                     FruitMgr.Instance.PlusBom(m_Parents);
                     break;
                 case PlusType.BigBomb:
+                    m_plusType = PlusType.None;
                     FruitMgr.Instance.PlusBigBom(m_Parents);
                     break;
                 case PlusType.SmallBomb:
+                    m_plusType = PlusType.None;
                     FruitMgr.Instance.PlusSmallBom(m_Parents);
                     break;
                 default:break;

@@ -9,10 +9,10 @@ namespace AssemblyCSharp
 		private static SoundMgr m_instance;
 
 		/// <summary>
-		/// The map is static and keyed by resource name, so AddAudioSource skips any name already
-		/// present, even from an earlier SoundMgr.
+		/// Each SoundMgr keeps its own map, keyed by resource name, so AddAudioSource skips a name
+		/// it already holds.
 		/// </summary>
-		static private Dictionary<string, AudioSource> m_audioMap = new Dictionary<string, AudioSource> ();
+		private Dictionary<string, AudioSource> m_audioMap = new Dictionary<string, AudioSource> ();
 		public static SoundMgr Instance {
 			get{ return m_instance;}
 		}

@@ -11,10 +11,9 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Static map filled with Add, so a second SpriteMgr Awake throws ArgumentException on the
-		/// duplicate fruit keys.
+		/// Each SpriteMgr fills its own map in Awake.
 		/// </summary>
-		private static Dictionary<FruitType,FruitSprites> m_fruitSpriteMap = new Dictionary<FruitType, FruitSprites>();
+		private Dictionary<FruitType,FruitSprites> m_fruitSpriteMap = new Dictionary<FruitType, FruitSprites>();
 
 		public struct FruitSprites
 		{

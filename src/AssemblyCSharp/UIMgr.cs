@@ -31,6 +31,8 @@ public class UIMgr : MonoBehaviour
 	private UI_Countdown m_uiCountdown;
 	private UI_SetName m_uiSetName;
 	public bool is_runAgain;
+	private int m_nameRetries;
+	private int m_rankRetries;
 	
 	#region 1.Unity method
 	// Use this for initialization
@@ -309,12 +311,15 @@ public class UIMgr : MonoBehaviour
 		string str = resp19001.Create(content);
 		if(str.Equals("19001")){
 			Debug.Log("<o is Model19001>");
+			m_nameRetries = 0;
 			m_uiRank.UpdataMy ();
 			GteIndexListFromHttp();
-		}else{
-			// Any other reply resends at once, using the stored name and score rather than the
-			// first call's arguments; no count limits these repeats.
+		}else if(++m_nameRetries <= 3){
+			// Any other reply resends at once, up to three times, using the stored name and score
+			// rather than the first call's arguments.
 			Instance.CheckNameFromHttp (DataManager.Instance.myName, string.Empty + DataManager.Instance.myScore);
+		}else{
+			m_nameRetries = 0;
 		}
 	}
 
@@ -327,11 +332,15 @@ public class UIMgr : MonoBehaviour
 		string str = resp19001.Create(content);
 		if(str.Equals("19001"))
 		{
+			m_rankRetries = 0;
 			m_uiStart.SetRank();
+		}else if(++m_rankRetries <= 3)
+		{
+			// Any reply other than "19001" submits again, up to three times.
+			SetRankFromHttp();
 		}else
 		{
-			// Any reply other than "19001" submits again, with no limit on repeats.
-			SetRankFromHttp();
+			m_rankRetries = 0;
 		}
 	}
 

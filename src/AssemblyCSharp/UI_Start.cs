@@ -218,6 +218,9 @@ namespace AssemblyCSharp
 					DataManager.Instance.myLifeTime = DataManager.Instance.myLifeTime + temp/300;
 				}
 				UpdateLife();
+				// The label is shown from the new StartTime and Second, MAX at full lives.
+				UpdateTime();
+				return;
 			}
 			// Adds a leading zero to seconds below 10. For example, temp 250 gives 50 s left,
 			// shown as 0:50, and temp 295 gives 5 s left, shown as 0:05.

@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using AssemblyCSharp;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +20,37 @@ public class RankingTests : WithServer
 	{
 		Play.Do("click UIMgr/Camera/start/Panel/Button_start", "wait 75", "click UIMgr/Camera/ShowScore/Panel/Button_SetName", "wait 1");
 		Assert.True(Play.Shown(SetName + "Temp/Button_ok"));
+	}
+
+	/// <summary>A server that gives its own address and answers each ranking submit with an id other than 19001.</summary>
+	static WebApplication Refusing(List<string> names)
+	{
+		WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
+		builder.WebHost.UseUrls("http://127.0.0.1:0");
+		builder.Logging.ClearProviders();
+		WebApplication app = builder.Build();
+		app.MapPost("/AddressManager/Adhoc", () => Results.Text("<response><head><id>11</id></head><body><address>" + app.Urls.First() + "</address></body></response>"));
+		app.MapPost("/Ranking", (HttpRequest request) =>
+		{
+			lock (names)
+				names.Add(request.ReadFormAsync().Result["name"]);
+			return Results.Text("<response><head><id>19000</id></head><body/></response>");
+		});
+		app.Start();
+		return app;
+	}
+
+	[Fact]
+	public void ARefusedSubmitIsSentAgainThreeTimesAtMost()
+	{
+		List<string> names = new List<string>();
+		using WebApplication refusing = Refusing(names);
+		Play.Fresh(Play.DrawnToday(), refusing.Urls.First());
+		Play.Do("wait 1");
+		Assert.Equal(4, names.Count(n => n == "xxxx"));
+		ToNamePage();
+		Play.Do("type " + SetName + "Temp/Input/NameLabel bob", "click " + SetName + "Temp/Button_ok", "wait 1");
+		Assert.Equal(new[] { "bob", "bob", "bob", "bob" }, names.Skip(4));
 	}
 
 	[Fact]
