@@ -331,7 +331,7 @@ public class DataManager
     /// <summary>
     /// 爆炸道具个数
     /// </summary>
-    public int toolsBomm
+    public int toolsBomb
     {
         get;
         set;
@@ -340,7 +340,7 @@ public class DataManager
     /// <summary>
     /// 十字炸弹个数
     /// </summary>
-    public int toolsCrossBomm
+    public int toolsCrossBomb
     {
         get;
         set;
@@ -405,8 +405,8 @@ public class DataManager
     /// </summary>
     public void refreshToolsData()
     {
-        toolsBomm = 0;
-        toolsCrossBomm = 0;
+        toolsBomb = 0;
+        toolsCrossBomb = 0;
         toolsTime = 0;
         toolsThreeType = 0;
         toolsScoreUp = 0;
@@ -521,8 +521,8 @@ public class DataManager
     /// </summary>
     public void setTools(bool[] toolsType)
     {
-        toolsBomm = toolsType [0] ? toolsBomm + 1 : toolsBomm;
-        toolsCrossBomm = toolsType [1] ? toolsCrossBomm + 1 : toolsCrossBomm;
+        toolsBomb = toolsType [0] ? toolsBomb + 1 : toolsBomb;
+        toolsCrossBomb = toolsType [1] ? toolsCrossBomb + 1 : toolsCrossBomb;
         if (toolsType [3])
         {
             // A running triple-type tool gains 10 s; a new one also starts its clock.

@@ -113,7 +113,7 @@ namespace AssemblyCSharp
 				if (Type == FruitMgr.Instance.FirstFruit.Type && FruitMgr.Instance.LinkCount > 2) {
 					Game.Instance.ActionSuccessed ();
 				} else {
-					Game.Instance.ActionFaild ();
+					Game.Instance.ActionFailed ();
 				}
 			} 
 
@@ -244,17 +244,17 @@ namespace AssemblyCSharp
 			// Order matters: the fruit goes back to the pool, then leaves the pending lists, and
 			// only then do the fruits above drop and a new one spawn, so the spawn can reuse this
 			// fruit.
-			Destory();
-			int count = FruitMgr.Instance.OutDestoryList (this);
+			Destroy();
+			int count = FruitMgr.Instance.OutDestroyList (this);
 
 			if (!isReset) {
 				FruitMgr.Instance.DropFruits (this.Coord);
 			}
 
-			// The last fruit of every pending batch ends the clear. DestoryListItem's shared set
+			// The last fruit of every pending batch ends the clear. DestroyListItem's shared set
 			// is emptied so those fruits can be listed again.
 			if (count <= 0) {
-				DestoryListItem.FruitsClear ();
+				DestroyListItem.FruitsClear ();
 				Game.Instance.EliminateComplete ();
 			}
 		}
@@ -325,12 +325,12 @@ namespace AssemblyCSharp
 				if(ra<31){
 				GetMyPlus().Init_PlusBigBomb();
 				}
-			} else if (DataManager.Instance.Carom % 5 == 0 && DataManager.Instance.toolsBomm > 0) {
+			} else if (DataManager.Instance.Carom % 5 == 0 && DataManager.Instance.toolsBomb > 0) {
 				GetMyPlus().Init_PlusBigBomb();
-				DataManager.Instance.toolsBomm--;
-			}else if(DataManager.Instance.Carom % 8 == 0 && DataManager.Instance.toolsCrossBomm > 0){
+				DataManager.Instance.toolsBomb--;
+			}else if(DataManager.Instance.Carom % 8 == 0 && DataManager.Instance.toolsCrossBomb > 0){
 				GetMyPlus().Init_PlusBigBombCross();
-				DataManager.Instance.toolsCrossBomm--;
+				DataManager.Instance.toolsCrossBomb--;
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace AssemblyCSharp
 			return Sprite.Create (texture, new Rect (0, 0, 96, 96), new Vector2 (0.5f, 0.5f));
 		}
 		
-		private void Destory()
+		private void Destroy()
 		{
 			FruitMgr.Instance.ExpiredFruits(this,false);
 		}

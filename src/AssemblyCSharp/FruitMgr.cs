@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// Owns the grid array, the fruit pool and the current selection. m_DestoryFruits holds the
-	/// fruits of a linked clear; DestoryListItem batches hold the fruits of bomb clears.
+	/// Owns the grid array, the fruit pool and the current selection. m_DestroyFruits holds the
+	/// fruits of a linked clear; DestroyListItem batches hold the fruits of bomb clears.
 	/// </summary>
 	public class FruitMgr : MonoBehaviour
 	{
@@ -20,8 +20,8 @@ namespace AssemblyCSharp
 		private List<Fruit> m_selectedFruits;
 		private List<Fruit> m_AllFruits;
 		private List<Fruit> m_ExpiredFruits;
-		public List<Fruit> m_DestoryFruits;
-		private List<DestoryListItem> m_DestoryList;
+		public List<Fruit> m_DestroyFruits;
+		private List<DestroyListItem> m_DestroyList;
 		
 		public Fruit CanTouchFruit { get; set; }
 		public static FruitMgr Instance
@@ -37,9 +37,9 @@ namespace AssemblyCSharp
 			m_fruitsArr = new Fruit[GridPositions.MAX_COORD.Row,GridPositions.MAX_COORD.Column];
 			m_selectedFruits = new List<Fruit>();
 			m_ExpiredFruits = new List<Fruit>();
-			m_DestoryFruits = new List<Fruit>();
+			m_DestroyFruits = new List<Fruit>();
 			m_CanTouchArr = new List<Fruit> ();
-			m_DestoryList = new List<DestoryListItem>();
+			m_DestroyList = new List<DestroyListItem>();
 			m_AllFruits = new List<Fruit> ();
 		}
 
@@ -101,17 +101,17 @@ namespace AssemblyCSharp
 			return fruit;
 		}
 
-		public void PlusBom(Fruit fruit){
+		public void PlusBomb(Fruit fruit){
 			SoundMgr.Instance.PlaySound (GameDefine.SOUND_EXPLODE);
 
 			int row = fruit.Coord.Row;
 			int column = fruit.Coord.Column;
 			
-			DestoryListItem list = GetDestoryList ();
+			DestroyListItem list = GetDestroyList ();
 			// Walks one diagonal of the offset grid: the row changes every second column step,
 			// decided by the parity of the new column.
 			while (row >= 0 && column >= 0) {
-				if(!m_DestoryFruits.Contains (m_fruitsArr[row, column])){
+				if(!m_DestroyFruits.Contains (m_fruitsArr[row, column])){
 					list.AddFruits (m_fruitsArr[row, column]);
 				}
 				
@@ -123,7 +123,7 @@ namespace AssemblyCSharp
 			row = fruit.Coord.Row;
 			column = fruit.Coord.Column;
 			while (row >= 0 && column < GridPositions.MAX_COORD.Column) {
-				if(!m_DestoryFruits.Contains (m_fruitsArr[row, column])){
+				if(!m_DestroyFruits.Contains (m_fruitsArr[row, column])){
 					list.AddFruits (m_fruitsArr[row, column]);
 				}
 				column++;
@@ -134,7 +134,7 @@ namespace AssemblyCSharp
 			row = fruit.Coord.Row;
 			column = fruit.Coord.Column;
 			while (row < GridPositions.MAX_COORD.Row && column < GridPositions.MAX_COORD.Column) {
-				if(!m_DestoryFruits.Contains (m_fruitsArr[row, column])){
+				if(!m_DestroyFruits.Contains (m_fruitsArr[row, column])){
 					list.AddFruits (m_fruitsArr[row, column]);
 				}
 				column++;
@@ -145,7 +145,7 @@ namespace AssemblyCSharp
 			row = fruit.Coord.Row;
 			column = fruit.Coord.Column;
 			while (row < GridPositions.MAX_COORD.Row && column >= 0) {
-				if(!m_DestoryFruits.Contains (m_fruitsArr[row, column])){
+				if(!m_DestroyFruits.Contains (m_fruitsArr[row, column])){
 					list.AddFruits (m_fruitsArr[row, column]);
 				}
 				column--;
@@ -154,66 +154,66 @@ namespace AssemblyCSharp
 				}
 			}
 
-			list.DestoryListFruits ();
+			list.DestroyListFruits ();
 		}
-		public void PlusBigBom(Fruit fruit){
+		public void PlusBigBomb(Fruit fruit){
 			SoundMgr.Instance.PlaySound (GameDefine.SOUND_EXPLODE);
 
 			// A world-space radius: every fruit whose centre is closer than this is cleared,
 			// including the bomb fruit itself.
 			const float diameter = 2.08f;
-			DestoryListItem list = GetDestoryList ();
+			DestroyListItem list = GetDestroyList ();
 			foreach (Fruit FruitNew in m_AllFruits) {
 
 
 				var distance= Vector3.Distance(FruitNew.transform.position, fruit.transform.position);
 
 				if (diameter > distance) {
-					if(!m_DestoryFruits.Contains (FruitNew)){
+					if(!m_DestroyFruits.Contains (FruitNew)){
 						list.AddFruits (FruitNew);
 					}
 				} 
 			}
 
 			Game.Instance.m_BombEffect = 1;
-			list.DestoryListFruits ();
+			list.DestroyListFruits ();
 		}
 
-		public void PlusSmallBom(Fruit fruit){
+		public void PlusSmallBomb(Fruit fruit){
 
 			const float diameter = 1.14f;
-			DestoryListItem list = GetDestoryList ();
+			DestroyListItem list = GetDestroyList ();
 			foreach (Fruit FruitNew in m_AllFruits) {
 
 
 				var distance= Vector3.Distance(FruitNew.transform.position, fruit.transform.position);
 
 				if (diameter > distance) {
-					if(!m_DestoryFruits.Contains (FruitNew)){
+					if(!m_DestroyFruits.Contains (FruitNew)){
 						list.AddFruits (FruitNew);
 					}
 				} 
 			}
 
 			Game.Instance.m_BombEffect = 1;
-			list.DestoryListFruits ();
+			list.DestroyListFruits ();
 		}
 		public void PlusBombCross(Fruit fruit){
 			FruitType type = fruit.Type;
-			DestoryListItem list = GetDestoryList ();
+			DestroyListItem list = GetDestroyList ();
 
 			for(int i = 0; i<m_AllFruits.Count ; i++){
 				Fruit FruitNew = m_AllFruits[i];
 
 				if (FruitNew.Type == type) {
-					if(!m_DestoryFruits.Contains (FruitNew)){
+					if(!m_DestroyFruits.Contains (FruitNew)){
 						FruitNew.m_EffectType = FruitMgr.EFFECT_TYPE__CROSS;
 						list.AddFruits (FruitNew);
 					}
 				} 
 			}
 		
-			list.DestoryListFruits ();
+			list.DestroyListFruits ();
 		}
 
 		public void BigPlusBombCross(Fruit fruit){
@@ -228,36 +228,36 @@ namespace AssemblyCSharp
 					secondType = FruitType.Hazelnut;
 				}
 			}
-			DestoryListItem list = GetDestoryList ();
+			DestroyListItem list = GetDestroyList ();
 			
 			for(int i = 0; i<m_AllFruits.Count ; i++){
 				Fruit FruitNew = m_AllFruits[i];
 				
 				if (FruitNew.Type == type || FruitNew.Type == secondType) {
-					if(!m_DestoryFruits.Contains (FruitNew)){
+					if(!m_DestroyFruits.Contains (FruitNew)){
 						FruitNew.m_EffectType = FruitMgr.EFFECT_TYPE__CROSS;
 						list.AddFruits (FruitNew);
 					}
 				} 
 			}
-			list.DestoryListFruits ();
+			list.DestroyListFruits ();
 		}
 
 		/// <summary>
 		/// Reuses an empty batch, so batches still fading out are never shared.
 		/// </summary>
-		private DestoryListItem GetDestoryList(){
-			DestoryListItem item = null;
-			for (int i=0; i<m_DestoryList.Count; i++) {
-				if(m_DestoryList[i].ListSize()<=0){
-					item = m_DestoryList[i];
+		private DestroyListItem GetDestroyList(){
+			DestroyListItem item = null;
+			for (int i=0; i<m_DestroyList.Count; i++) {
+				if(m_DestroyList[i].ListSize()<=0){
+					item = m_DestroyList[i];
 					break;
 				}
 			}
 
 			if (item == null) {
-				item = new DestoryListItem ();
-				m_DestoryList.Add (item);
+				item = new DestroyListItem ();
+				m_DestroyList.Add (item);
 			}
 			return item;
 		}
@@ -299,7 +299,7 @@ namespace AssemblyCSharp
 			}
 			
 			m_selectedFruits.Add(fruit);
-			m_DestoryFruits.Add (fruit);
+			m_DestroyFruits.Add (fruit);
 			// Recursive flood fill: every same-type fruit joined to this one is selected; the
 			// duplicate check above ends the recursion.
 			findFruit(fruit);
@@ -325,7 +325,7 @@ namespace AssemblyCSharp
 		/**
 		 * 播放水果消除动画
 		 */
-		public void DestoryFruits(){
+		public void DestroyFruits(){
 			foreach(Fruit fruit in m_selectedFruits){
 				fruit.Eliminate (false);
 				fruit.m_EffectType = FruitMgr.EFFECT_TYPE__SMALL;
@@ -337,22 +337,22 @@ namespace AssemblyCSharp
 			m_ExpiredFruits.Add (ef);
 		}
 
-		public void WillDestory(Fruit ef){
-			m_DestoryFruits.Add (ef);
+		public void WillDestroy(Fruit ef){
+			m_DestroyFruits.Add (ef);
 		}
 
 		/// <summary>
 		/// Returns how many fruits are still waiting in whichever group held this one; zero means
 		/// that clear has finished.
 		/// </summary>
-		public int OutDestoryList(Fruit ef){
+		public int OutDestroyList(Fruit ef){
 			int MAXCount = 0;
-			if(m_DestoryFruits.Contains (ef)){
-				m_DestoryFruits.Remove (ef);
-				MAXCount = m_DestoryFruits.Count;
+			if(m_DestroyFruits.Contains (ef)){
+				m_DestroyFruits.Remove (ef);
+				MAXCount = m_DestroyFruits.Count;
 			}else{
-				foreach(DestoryListItem list in m_DestoryList){
-					list.RemovFruits (ef);
+				foreach(DestroyListItem list in m_DestroyList){
+					list.RemoveFruits (ef);
 					MAXCount+=list.ListSize();
 				}
 			}
@@ -390,9 +390,9 @@ namespace AssemblyCSharp
 		}
 		
 		
-		public void ResetSelectedFruits(bool faild)
+		public void ResetSelectedFruits(bool failed)
 		{
-			if (faild) {
+			if (failed) {
 				foreach (Fruit fruit in m_selectedFruits) {
 				
 					fruit.IsSelected = false;
@@ -401,7 +401,7 @@ namespace AssemblyCSharp
 
 			}
 			m_selectedFruits.Clear();
-			m_DestoryFruits.Clear();
+			m_DestroyFruits.Clear();
 			
 			StopTwinkle ();
 			m_CanTouchArr.Clear ();
@@ -601,33 +601,33 @@ namespace AssemblyCSharp
 
 		public void ReFruits(){
 			m_selectedFruits.Clear();
-			m_DestoryFruits.Clear();
+			m_DestroyFruits.Clear();
 
 			StopTwinkle ();
 			m_CanTouchArr.Clear ();
 			CanTouchFruit = null;
 
-			// Every fruit goes into m_DestoryFruits before any shrink begins, so the count in
-			// OutDestoryList cannot reach zero early.
+			// Every fruit goes into m_DestroyFruits before any shrink begins, so the count in
+			// OutDestroyList cannot reach zero early.
 			foreach (Fruit fruit in m_AllFruits) {
-				WillDestory(fruit);
+				WillDestroy(fruit);
 			}
 			foreach (Fruit fruit in m_AllFruits) {
 				fruit.ResetFruits ();
 			}
 		}
 		
-		public void DestoryAllFruits()
+		public void DestroyAllFruits()
 		{
 			m_selectedFruits.Clear();
-			m_DestoryFruits.Clear();
+			m_DestroyFruits.Clear();
 			
 			StopTwinkle ();
 			m_CanTouchArr.Clear ();
 			CanTouchFruit = null;
 			
 			foreach (Fruit fruit in m_AllFruits) {
-				m_DestoryFruits.Add(fruit);
+				m_DestroyFruits.Add(fruit);
 				fruit.Eliminate(true);
 			}
 		}

@@ -39,7 +39,7 @@ namespace AssemblyCSharp
 
         // 爆炸效果
         public int m_BombEffect;
-        private bool m_HavaAdvertising;
+        private bool m_HaveAdvertising;
         private NumberShow_up m_showScore;
 
         #region
@@ -57,7 +57,7 @@ namespace AssemblyCSharp
         /// </summary>
         float m_offsetEnergy = 0.5f;
         public static Game Instance {get {return instance;}}
-        private float pussTime;
+        private float pauseTime;
         private bool m_isCanPlay = true;
 
         public bool CanPlay
@@ -166,10 +166,10 @@ namespace AssemblyCSharp
                 case GameState.GameRestFruse:
                     break;
                 case GameState.Gameing:
-                    if (!m_HavaAdvertising)
+                    if (!m_HaveAdvertising)
                     {
                     
-                        m_HavaAdvertising = true;
+                        m_HaveAdvertising = true;
                     }
                     InitGame();
                     break;
@@ -197,21 +197,21 @@ namespace AssemblyCSharp
         /// Only a running game can be paused; in any other state the UI is still told the current
         /// state.
         /// </summary>
-        public void GamePuss()
+        public void GamePause()
         {
             if (GameNowState == GameState.Gameing)
             {
                 GameNowState = GameState.GamePuss;
 
                 // 记录下暂停时间
-                setPussTime();
+                setPauseTime();
 
                 SoundMgr.Instance.PauseMusic(m_onFeverMode);
                 SoundMgr.Instance.SetLastFiveSound(false);
 
             }
 
-            Debug.Log("" + pussTime);
+            Debug.Log("" + pauseTime);
             UIMgr.Instance.ChangeState(GameNowState);
         }
 
@@ -222,7 +222,7 @@ namespace AssemblyCSharp
                 GameNowState = GameState.exit;
 
                 // 记录下暂停时间
-                setPussTime();
+                setPauseTime();
                 SoundMgr.Instance.PauseMusic(m_onFeverMode);
                 SoundMgr.Instance.SetLastFiveSound(false);
             }
@@ -232,11 +232,11 @@ namespace AssemblyCSharp
         /// Stores the pause moment 3 s early, so on resume the clock is pushed back 3 s more than
         /// the real pause.
         /// </summary>
-        public void setPussTime()
+        public void setPauseTime()
         {
-            pussTime = Time.time-3;
+            pauseTime = Time.time-3;
         }
-        public void AddPussTime()
+        public void AddPauseTime()
         {
         }
         /// <summary>
@@ -246,22 +246,22 @@ namespace AssemblyCSharp
         public void BuyToolContinue()
         {
             instance.ChangeState(GameState.BackGame);
-            // pussTime - Time.time is negative, so subtracting it moves the start time later; a 10
+            // pauseTime - Time.time is negative, so subtracting it moves the start time later; a 10
             // s pause plus the 3 s offset adds 13 s.
-            m_gameStartTiming -= (pussTime - Time.time);
-            DataManager.Instance.ThreeTypeStart -= (pussTime - Time.time);
+            m_gameStartTiming -= (pauseTime - Time.time);
+            DataManager.Instance.ThreeTypeStart -= (pauseTime - Time.time);
             if (m_onFeverMode)
-                m_feverStartTiming -= (pussTime - Time.time);
+                m_feverStartTiming -= (pauseTime - Time.time);
             SoundMgr.Instance.ContinueMusic(m_onFeverMode);
         }
 
         public void GameContinue()
         {
             instance.ChangeState(GameState.BackGame);
-            m_gameStartTiming -= (pussTime - Time.time);
-            DataManager.Instance.ThreeTypeStart -= (pussTime - Time.time);
+            m_gameStartTiming -= (pauseTime - Time.time);
+            DataManager.Instance.ThreeTypeStart -= (pauseTime - Time.time);
             if (m_onFeverMode)
-                m_feverStartTiming -= (pussTime - Time.time);
+                m_feverStartTiming -= (pauseTime - Time.time);
 
             SoundMgr.Instance.ContinueMusic(m_onFeverMode);
         }
@@ -285,7 +285,7 @@ namespace AssemblyCSharp
             DataManager.Instance.UpdataInterval = true;
             m_countDown = GlobalVars.TIME_LIMIT;
             m_feverEnergy = 0;
-            FruitMgr.Instance.m_DestoryFruits.Clear();
+            FruitMgr.Instance.m_DestroyFruits.Clear();
             InitFruits();
 
             m_gameStartTiming = Time.time;
@@ -340,10 +340,10 @@ namespace AssemblyCSharp
             // just play sound (based on combo count)
             PlayEliminateSoundEffect();
 			
-            // The popup is placed at the last fruit before DestoryFruits removes the selection.
+            // The popup is placed at the last fruit before DestroyFruits removes the selection.
             m_showScore.setShowScorePos(FruitMgr.Instance.LastFruit.transform.position);
-            // destory selected fruits
-            FruitMgr.Instance.DestoryFruits();
+            // destroy selected fruits
+            FruitMgr.Instance.DestroyFruits();
 			
             m_showScore.setShowScore(m_CurrentScore);
             // m_CurrentScore piles up points (CountScore and PlugAddScore) until they are shown;
@@ -357,7 +357,7 @@ namespace AssemblyCSharp
         /// A failed link clears the combo and either ends fever or takes 0.05 energy, never going
         /// below 0.
         /// </summary>
-        public void ActionFaild()
+        public void ActionFailed()
         {
             DataManager.Instance.Carom = 0;
             // reset current links --> (highlight)
@@ -455,9 +455,9 @@ namespace AssemblyCSharp
         {
             // Score is LinkCount*40, doubled in fever, plus 20% per score-up tool, times 5, times
             // 1.05^(Carom-1).
-            int multipler = (m_onFeverMode) ? 2 : 1;
+            int multiplier = (m_onFeverMode) ? 2 : 1;
 
-            int linkFruitScore = FruitMgr.Instance.LinkCount * 40 * multipler;
+            int linkFruitScore = FruitMgr.Instance.LinkCount * 40 * multiplier;
 
             // 使用道具增加分数
             if (DataManager.Instance.toolsScoreUp > 0)
@@ -619,7 +619,7 @@ namespace AssemblyCSharp
 
         public void GameRestart()
         {
-            FruitMgr.Instance.DestoryAllFruits();
+            FruitMgr.Instance.DestroyAllFruits();
 		
         }
         // Update is called once per frame
@@ -688,8 +688,8 @@ namespace AssemblyCSharp
         /// </summary>
         public void PlugAddScore(int Count)
         {
-            int multipler = (m_onFeverMode) ? 2 : 1;
-            int linkFruitScore = Count * 40 * multipler;
+            int multiplier = (m_onFeverMode) ? 2 : 1;
+            int linkFruitScore = Count * 40 * multiplier;
 			
             m_score += linkFruitScore;
             m_CurrentScore += linkFruitScore;

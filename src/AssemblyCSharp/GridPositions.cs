@@ -6,7 +6,7 @@ namespace AssemblyCSharp
 		public static Coord MAX_COORD = new Coord(7, 7);
 		public static Vector2 INIT_POS = new Vector2(-2.49f, 2.64f);
 		public static Vector2 PADDING = new Vector2(0.834f, 0.969f);
-		public static float COLUMU_PADDING = 0.48f;
+		public static float COLUMN_PADDING = 0.48f;
 		
 		/// <summary>
 		/// Indexed [row, column] and sized from MAX_COORD once; changing MAX_COORD later does not
@@ -32,9 +32,9 @@ namespace AssemblyCSharp
 					}
 					else
 					{
-						// Odd columns sit COLUMU_PADDING higher; row 0, column 1 is (-1.656,
+						// Odd columns sit COLUMN_PADDING higher; row 0, column 1 is (-1.656,
 						// 3.12).
-						m_gridPositions[j, i].y = INIT_POS.y + COLUMU_PADDING - PADDING.y * j;
+						m_gridPositions[j, i].y = INIT_POS.y + COLUMN_PADDING - PADDING.y * j;
 					}
 				}
 			}

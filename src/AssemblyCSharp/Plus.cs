@@ -71,15 +71,15 @@ namespace AssemblyCSharp
                     break;
                 case PlusType.Bomb:
                     m_plusType = PlusType.None;
-                    FruitMgr.Instance.PlusBom(m_Parents);
+                    FruitMgr.Instance.PlusBomb(m_Parents);
                     break;
                 case PlusType.BigBomb:
                     m_plusType = PlusType.None;
-                    FruitMgr.Instance.PlusBigBom(m_Parents);
+                    FruitMgr.Instance.PlusBigBomb(m_Parents);
                     break;
                 case PlusType.SmallBomb:
                     m_plusType = PlusType.None;
-                    FruitMgr.Instance.PlusSmallBom(m_Parents);
+                    FruitMgr.Instance.PlusSmallBomb(m_Parents);
                     break;
                 default:break;
             }

@@ -184,7 +184,7 @@ public class UIMgr : MonoBehaviour
 	/// <summary>
 	///获取索引列表 
 	/// </summary>
-	public void GteIndexListFromHttp()
+	public void GetIndexListFromHttp()
 	{
 		Req19002 request19002 = new Req19002 ();
 		string url = DataManager.Instance.gameserver + "/Ranking?";
@@ -313,7 +313,7 @@ public class UIMgr : MonoBehaviour
 			Debug.Log("<o is Model19001>");
 			m_nameRetries = 0;
 			m_uiRank.UpdataMy ();
-			GteIndexListFromHttp();
+			GetIndexListFromHttp();
 		}else if(++m_nameRetries <= 3){
 			// Any other reply resends at once, up to three times, using the stored name and score
 			// rather than the first call's arguments.
@@ -514,7 +514,7 @@ public class UIMgr : MonoBehaviour
 	public class NumberShow_Incrementing{
 		public UILabel m_ShowUI ;	// 界面显示
 		private int m_score_data	;	// 传过来的数据
-		private int m_Score_Shwo;	// 真正用来显示的数据(分数-floatting)
+		private int m_Score_Show;	// 真正用来显示的数据(分数-floatting)
 		private int m_temp;
 		private int m_i;
 		// 得到传过来的数据
@@ -530,7 +530,7 @@ public class UIMgr : MonoBehaviour
 		/// Must run before counting starts; the step begins at 1.
 		/// </summary>
 		public void rStart() {
-			m_Score_Shwo = 0;
+			m_Score_Show = 0;
 			m_temp = 1;
 			m_i = 0;
 		}
@@ -541,21 +541,21 @@ public class UIMgr : MonoBehaviour
 		/// once.
 		/// </summary>
 		public void update() {
-			if (m_Score_Shwo < m_score_data) {
+			if (m_Score_Show < m_score_data) {
 				m_i++;
 				if(m_i >= 10){
 					m_temp = m_temp * 10 + 1;
 					m_i = 0;
 				}
-				m_Score_Shwo += m_temp;
-				if(m_Score_Shwo > m_score_data){
-					m_Score_Shwo = m_score_data;
+				m_Score_Show += m_temp;
+				if(m_Score_Show > m_score_data){
+					m_Score_Show = m_score_data;
 				}
-				m_ShowUI.text = m_Score_Shwo.ToString();
+				m_ShowUI.text = m_Score_Show.ToString();
 			}else{
 				m_temp = 1;
-				m_Score_Shwo = m_score_data;
-				m_ShowUI.text = m_Score_Shwo.ToString();
+				m_Score_Show = m_score_data;
+				m_ShowUI.text = m_Score_Show.ToString();
 			}
 		}
 	}
@@ -565,28 +565,28 @@ public class UIMgr : MonoBehaviour
 		/// <summary>
 		/// Floats a "+score" label upward, then clears it.
 		/// </summary>
-		private GameObject m_sohwScore;
-		private GameObject m_sohwScore_big;
+		private GameObject m_showScore;
+		private GameObject m_showScore_big;
 		private int iShowScore = 0;
 		private int showMax = 40;
 		public void setObject(GameObject show,GameObject showBig) {
-			m_sohwScore = show;
-			m_sohwScore_big = showBig;
+			m_showScore = show;
+			m_showScore_big = showBig;
 		}
 		// 设置显示数据
 		public void setShowScore(int score) {
 			string str;
 			// Zero or negative scores show empty text.
 			if(score > 0){
-				GUIText text = m_sohwScore_big.GetComponent<GUIText> ();
+				GUIText text = m_showScore_big.GetComponent<GUIText> ();
 				str = "+" + score;
 				text.text = str;
-				m_sohwScore.GetComponent<GUIText> ().text = str;
+				m_showScore.GetComponent<GUIText> ().text = str;
 			}else{
-				GUIText text = m_sohwScore_big.GetComponent<GUIText> ();
+				GUIText text = m_showScore_big.GetComponent<GUIText> ();
 				str = string.Empty;
 				text.text = str;
-				m_sohwScore.GetComponent<GUIText> ().text = str;
+				m_showScore.GetComponent<GUIText> ().text = str;
 			}
 		}
 		// 更新显示
@@ -596,16 +596,16 @@ public class UIMgr : MonoBehaviour
 				// 40 calls raise it by 0.18 in total, the next call clears the text, and later
 				// calls do nothing until setShowScorePos resets the counter.
 				iShowScore++;
-				Vector3 pos = m_sohwScore.transform.position;
+				Vector3 pos = m_showScore.transform.position;
 				pos.y += 0.0045f;
-				m_sohwScore.transform.position = pos;
-				m_sohwScore_big.transform.position = pos;
+				m_showScore.transform.position = pos;
+				m_showScore_big.transform.position = pos;
 			}else if(iShowScore == showMax){
 				iShowScore ++;
-				GUIText text = m_sohwScore_big.GetComponent<GUIText> ();
+				GUIText text = m_showScore_big.GetComponent<GUIText> ();
 				string str = string.Empty;
 				text.text = str;
-				m_sohwScore.GetComponent<GUIText> ().text = str;
+				m_showScore.GetComponent<GUIText> ().text = str;
 			}
 		} 
 		
@@ -619,8 +619,8 @@ public class UIMgr : MonoBehaviour
 			screenPos.y = screenPos.y / Screen.height;
 			screenPos.z = 0;
 			//标志位）iShowScore 返回零
-			m_sohwScore.transform.position = screenPos;
-			m_sohwScore_big.transform.position = screenPos;
+			m_showScore.transform.position = screenPos;
+			m_showScore_big.transform.position = screenPos;
 			iShowScore = 0 ; 
 		}
 	}

@@ -97,7 +97,7 @@ namespace AssemblyCSharp
 		public void ShowWindow(bool show){
 			// Fruits left over are cleared only when showing for a new round, not when resuming.
 			if(show && Game.Instance.GameNowState==GameState.NotReady){
-				FruitMgr.Instance.DestoryAllFruits();
+				FruitMgr.Instance.DestroyAllFruits();
 			}
 			m_window.gameObject.SetActive(show);
 		}

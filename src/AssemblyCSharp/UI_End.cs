@@ -7,7 +7,7 @@ namespace AssemblyCSharp
 	/// </summary>
 	public class UI_End
 	{
-		private enum ENDANIMAION				//动画类型
+		private enum ENDANIMATION				//动画类型
 		{
 			END_START = 0,
 			END_IDLE,
@@ -20,7 +20,7 @@ namespace AssemblyCSharp
 		private NumberShow_Incrementing m_ShowMyScore;
 
 		private GameState m_Target = GameState.GameNone;
-		private ENDANIMAION m_AnimType = ENDANIMAION.END_IDLE;
+		private ENDANIMATION m_AnimType = ENDANIMATION.END_IDLE;
 		private bool m_RunCallBack = false;
 		private Vector3 m_TargetScale = Vector3.zero;
 
@@ -50,7 +50,7 @@ namespace AssemblyCSharp
 		public void GameRestart(GameObject btn){
 			SoundMgr.Instance.PlaySound(GameDefine.SOUND_CLICK);
 			m_Target = GameState.NotReady;
-			m_AnimType = ENDANIMAION.END_END;
+			m_AnimType = ENDANIMATION.END_END;
 			m_RunCallBack = true;
 			m_TargetScale = new Vector3(0.5f,0.5f,1f);
 			BackGround.Instance.FadeOut ();
@@ -72,7 +72,7 @@ namespace AssemblyCSharp
 		public void ShowWindow(bool show){
 			m_window.gameObject.SetActive(show);
 			if(show){
-				m_AnimType = ENDANIMAION.END_START;
+				m_AnimType = ENDANIMATION.END_START;
 				m_RunCallBack = true;
 				m_TargetScale = Vector3.one;
 				BackGround.Instance.FadeIn();
@@ -94,12 +94,12 @@ namespace AssemblyCSharp
 		/// Only END_END switches state; every finish resets the animation fields to idle.
 		/// </summary>
 		private void OnFadeOutFinished(){
-			if(m_AnimType==ENDANIMAION.END_END){
+			if(m_AnimType==ENDANIMATION.END_END){
 				ShowWindow(false);
 				Game.Instance.ChangeState(m_Target);
 			}
 			m_Target = GameState.GameNone;
-			m_AnimType = ENDANIMAION.END_IDLE;
+			m_AnimType = ENDANIMATION.END_IDLE;
 			m_RunCallBack = false;
 		}
 		public void SetNew(bool b){

@@ -14,7 +14,7 @@ namespace AssemblyCSharp
 		private UISprite m_spTimeBar;
 		private UILabel m_lblTime;
 		public NumberShow_Incrementing showscore;
-		private Transform m_PussPage;
+		private Transform m_PausePage;
 
 		public UI_Game(){
 			
@@ -23,7 +23,7 @@ namespace AssemblyCSharp
 		public void initUI(){
 			m_upper= UIMgr.Instance.transform.Find("Camera/Upper/Panel");
 			m_bottom =  UIMgr.Instance.transform.Find("Camera/Bottom/Panel");
-			m_PussPage = UIMgr.Instance.transform.Find("Camera/PauseScene/Panel");
+			m_PausePage = UIMgr.Instance.transform.Find("Camera/PauseScene/Panel");
 
 			m_spFeverBar = m_upper.Find("Sp_FeverBar").GetComponent<UISprite>();
 			showscore = new NumberShow_Incrementing ();
@@ -31,10 +31,10 @@ namespace AssemblyCSharp
 			m_spTimeBar = m_bottom.Find("Sp_TimeBar").GetComponent<UISprite>();
 			m_lblTime = m_bottom.Find("Lbl_TimeCount").GetComponent<UILabel>();        
 
-			UIEventListener.Get(m_bottom.Find("Button").gameObject).onClick += GamePuss;
-			UIEventListener.Get(m_PussPage.Find("B_GoOn").gameObject).onClick += GameContinue;
-			UIEventListener.Get(m_PussPage.Find("B_back").gameObject).onClick += OnGoCenterCallBack;
-			UIEventListener.Get(m_PussPage.Find("B_RStart").gameObject).onClick += OnRestartCallBack;
+			UIEventListener.Get(m_bottom.Find("Button").gameObject).onClick += GamePause;
+			UIEventListener.Get(m_PausePage.Find("B_GoOn").gameObject).onClick += GameContinue;
+			UIEventListener.Get(m_PausePage.Find("B_back").gameObject).onClick += OnGoCenterCallBack;
+			UIEventListener.Get(m_PausePage.Find("B_RStart").gameObject).onClick += OnRestartCallBack;
 
 			UIEventListener.Get(m_upper.Find("Button").gameObject).onClick += OnToolCallBack;
 
@@ -66,7 +66,7 @@ namespace AssemblyCSharp
 
 			Game.Instance.ChangeState(GameState.BuyTool);
 			//设置暂停状态 并打开暂停页面
-			Game.Instance.setPussTime();
+			Game.Instance.setPauseTime();
 			SoundMgr.Instance.SetLastFiveSound(false);
 
 		}
@@ -97,23 +97,23 @@ namespace AssemblyCSharp
 			showscore.setNumber(Game.Instance.Score);
 		}
 		
-		public void GamePuss(GameObject btn){
+		public void GamePause(GameObject btn){
 
 			if(Game.Instance.GameNowState!=GameState.Gameing){
 				return;
 			}
 			Game.Instance.HideScore();
-			Game.Instance.GamePuss();
-			m_PussPage.gameObject.SetActive(true);
+			Game.Instance.GamePause();
+			m_PausePage.gameObject.SetActive(true);
 			BackGround.Instance.FadeIn();
 			
-			m_PussPage.localScale=Vector3.zero;
+			m_PausePage.localScale=Vector3.zero;
 			
-			iTween.ScaleTo(m_PussPage.gameObject,new Vector3(0.7f,0.7f,1f),0.5f);
+			iTween.ScaleTo(m_PausePage.gameObject,new Vector3(0.7f,0.7f,1f),0.5f);
 		}
 
 		public void GameContinue(GameObject btn){
-			m_PussPage.gameObject.SetActive(false);
+			m_PausePage.gameObject.SetActive(false);
 			BackGround.Instance.FadeOut();
 			Game.Instance.GameContinue();
 
@@ -123,7 +123,7 @@ namespace AssemblyCSharp
 			// With no lives left, restart goes back to the lobby instead.
 			if(DataManager.Instance.myLife<=0){
 				SoundMgr.Instance.PlaySound(GameDefine.SOUND_CLICK);
-				m_PussPage.gameObject.SetActive(false);
+				m_PausePage.gameObject.SetActive(false);
 				BackGround.Instance.FadeOut();
 				Game.Instance.ChangeState(GameState.GameStart);
 				return;
@@ -143,7 +143,7 @@ namespace AssemblyCSharp
 				DataManager.Instance.myLifeTime--;
 			}
 			SoundMgr.Instance.PlaySound(GameDefine.SOUND_CLICK);
-			m_PussPage.gameObject.SetActive(false);
+			m_PausePage.gameObject.SetActive(false);
 			BackGround.Instance.FadeOut();
 
 			
@@ -162,7 +162,7 @@ namespace AssemblyCSharp
 
 		private void OnGoCenterCallBack(GameObject btn){
 			SoundMgr.Instance.PlaySound(GameDefine.SOUND_CLICK);
-			m_PussPage.gameObject.SetActive(false);
+			m_PausePage.gameObject.SetActive(false);
 			BackGround.Instance.FadeOut();
 			Game.Instance.ChangeState(GameState.GameStart);	
 			//进入大厅不需要发送galmeprogress为零的情况

@@ -78,7 +78,7 @@ namespace AssemblyCSharp
 		}
 		//购买成功再增加生命
 		public void Last(){
-			DataManager.Instance.toolsBomm++;
+			DataManager.Instance.toolsBomb++;
 			Game.Instance.GameContinue();
 			Game.Instance.PlusGameTime(10f);
 		}
@@ -95,7 +95,7 @@ namespace AssemblyCSharp
 			if (show){
 				//打开最后一击页面
 				//设置暂停状态 停止游戏
-				Game.Instance.setPussTime();
+				Game.Instance.setPauseTime();
 				//背景颜色渐变
 				BackGround.Instance.FadeIn();
 				

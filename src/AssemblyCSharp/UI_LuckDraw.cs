@@ -42,7 +42,7 @@ namespace AssemblyCSharp
 			UpdataDiam();
 			UIEventListener.Get(m_window.Find("butten_draw").gameObject).onClick += Rund;
 			UIEventListener.Get(m_window.Find("butten_drawR").gameObject).onClick += RundAgain;
-			UIEventListener.Get(m_window.Find("Butt_cancl").gameObject).onClick += cancl;
+			UIEventListener.Get(m_window.Find("Butt_cancl").gameObject).onClick += cancel;
 			UIEventListener.Get(m_window.Find("Sp_diamondsB/Butt_diamondsl").gameObject).onClick += byDiamonds;
 			UIEventListener.Get(m_window.Find("Button").gameObject).onClick += OnCheapCallBack;
 			UIEventListener.Get(m_window.Find("Panel_Cheap/btn_Close").gameObject).onClick += OnCloseCheapCallBack;
@@ -191,7 +191,7 @@ namespace AssemblyCSharp
 			iTween.RotateTo(pointer.gameObject,iTween.Hash("z",-angle,"onComplete","rundComplete","time",8f ,"oncompletetarget",UIMgr.Instance.gameObject));
 			is_run=true;
 		}
-		public void cancl(GameObject btn){
+		public void cancel(GameObject btn){
 			// Closing is blocked while the wheel spins so the result callback is not missed.
 			if (is_run) {
 				return;

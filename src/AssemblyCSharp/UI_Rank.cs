@@ -9,7 +9,7 @@ namespace AssemblyCSharp
 		/// Animation phase tracked so OnFadeOutFinished knows whether the finished scale tween was
 		/// the opening or the closing one.
 		/// </summary>
-		private enum  RANKANIMAION
+		private enum  RANKANIMATION
 		{
 			RANK_START,
 			RANK_IDLE,
@@ -17,12 +17,12 @@ namespace AssemblyCSharp
 		}
 
 		private GameState m_Target = GameState.GameNone;
-		private RANKANIMAION m_AnimType = RANKANIMAION.RANK_IDLE;
+		private RANKANIMATION m_AnimType = RANKANIMATION.RANK_IDLE;
 		private bool m_RunCallBack = false; 
 
 		private Transform m_window;
 		private Transform  m_Temp;
-		private Transform  m_RankListGread;
+		private Transform  m_RankListGrid;
 		private Transform item;
 		private Transform myItem;
 		private Vector3 m_TargetScale = Vector3.zero;
@@ -40,7 +40,7 @@ namespace AssemblyCSharp
 			m_window = UIMgr.Instance.transform.Find ("Camera/Page_Ranking/Panel");
 			m_Temp = UIMgr.Instance.transform.Find ("Camera/Page_Ranking/Panel/Temp");
 
-			m_RankListGread = m_window.Find("Temp/Scroll_View/Grid");
+			m_RankListGrid = m_window.Find("Temp/Scroll_View/Grid");
 			item = m_window.Find("Temp/Scroll_View/Player1");
 			myItem = m_window.Find("Temp/my");
 
@@ -57,14 +57,14 @@ namespace AssemblyCSharp
 		/// </summary>
 		public void InitRankList()
 		{
-			m_RankListGread.DetachChildren();
+			m_RankListGrid.DetachChildren();
 			Ranklist.ForEach(GameObject.Destroy);
 			Ranklist.Clear();
 			for(int i=0;i<DataManager.Instance.RankList.Count;i++)
 			{
 				// Each row is a clone of the Player1 template, which stays in place and is never
 				// added to Ranklist.
-				GameObject newItem = NGUITools.AddChild(m_RankListGread.gameObject,item.gameObject);
+				GameObject newItem = NGUITools.AddChild(m_RankListGrid.gameObject,item.gameObject);
 				Debug.Log ("____"+DataManager.Instance.RankList[i].name+"_________"+DataManager.Instance.RankList[i].index);
 				UILabel Label_name = newItem.transform.Find("name").GetComponent<UILabel>();
 				UILabel Label_Number = newItem.transform.Find("Number").GetComponent<UILabel>();
@@ -79,7 +79,7 @@ namespace AssemblyCSharp
 				newItem.SetActive(true);
 				Ranklist.Add(newItem);
 			}
-			m_RankListGread.GetComponent<UIGrid> ().Reposition ();
+			m_RankListGrid.GetComponent<UIGrid> ().Reposition ();
 		}
 
 		public void UpdataMy()
@@ -131,7 +131,7 @@ namespace AssemblyCSharp
 			SoundMgr.Instance.PlaySound (GameDefine.SOUND_CLICK);
 			m_Target = GameState.GameStart;
 			
-			m_AnimType = RANKANIMAION.RANK_END;
+			m_AnimType = RANKANIMATION.RANK_END;
 			m_RunCallBack = true;
 
 			m_TargetScale = new Vector3 (0.5f, 0.5f, 1.0f);
@@ -148,7 +148,7 @@ namespace AssemblyCSharp
 		{
 			if(show)
 			{
-				m_AnimType = RANKANIMAION.RANK_START;
+				m_AnimType = RANKANIMATION.RANK_START;
 				m_RunCallBack = true;
 				m_TargetScale = Vector3.one;
 				iTween.ScaleTo (m_Temp.gameObject, 
@@ -159,7 +159,7 @@ namespace AssemblyCSharp
 				Debug.Log ("清理列表");
 				// Rows are detached first so UIGrid stops counting them right away, because
 				// Destroy only takes effect at the end of the frame.
-				m_RankListGread.DetachChildren();
+				m_RankListGrid.DetachChildren();
 				for(int i=0;i<Ranklist.Count;i++)
 				{
 					GameObject.Destroy(Ranklist[i]);
@@ -173,16 +173,16 @@ namespace AssemblyCSharp
 		{
 			// The state change is made only after the closing animation. An opening animation only
 			// resets the flags so Update stops polling.
-			if(m_AnimType == RANKANIMAION.RANK_END )
+			if(m_AnimType == RANKANIMATION.RANK_END )
 			{
 				ShowWindow(false);
 				Game.Instance.ChangeState(m_Target);
 			}
-			else if(m_AnimType == RANKANIMAION.RANK_START )
+			else if(m_AnimType == RANKANIMATION.RANK_START )
 			{
 				
 			}
-			m_AnimType = RANKANIMAION.RANK_IDLE;
+			m_AnimType = RANKANIMATION.RANK_IDLE;
 			m_Target = GameState.GameNone;
 			m_RunCallBack=false;
 		}

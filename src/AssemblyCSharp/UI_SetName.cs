@@ -8,7 +8,7 @@ namespace AssemblyCSharp
 		/// Same phase scheme as the rank page: START while growing, END while shrinking, IDLE when
 		/// no tween is being watched.
 		/// </summary>
-		private enum  SETNAMEANIMAION
+		private enum  SETNAMEANIMATION
 		{
 			SETNAME_START,
 			SETNAME_IDLE,
@@ -20,7 +20,7 @@ namespace AssemblyCSharp
 		private UILabel m_name;
 		private Transform m_Tishi;
 		private GameState m_Target = GameState.GameNone;
-		private SETNAMEANIMAION m_AnimType = SETNAMEANIMAION.SETNAME_IDLE;
+		private SETNAMEANIMATION m_AnimType = SETNAMEANIMATION.SETNAME_IDLE;
 		private bool m_RunCallBack = false; 
 		private Transform  m_Temp;
 		private Vector3 m_TargetScale = Vector3.zero;
@@ -38,7 +38,7 @@ namespace AssemblyCSharp
 			m_Tishi.gameObject.SetActive (false);
 
 			m_name = m_window.Find("Temp/Input/NameLabel").GetComponent<UILabel>();
-			UIEventListener.Get(m_window.Find("Temp/Button_Cancel").gameObject).onClick += ButtonCancle;
+			UIEventListener.Get(m_window.Find("Temp/Button_Cancel").gameObject).onClick += ButtonCancel;
 			UIEventListener.Get(m_window.Find("Temp/Button_ok").gameObject).onClick += ButtonOk;
 			m_Temp.localScale = new Vector3 (0.5f, 0.5f, 1.0f);
 		}
@@ -72,7 +72,7 @@ namespace AssemblyCSharp
 
 			m_Target = GameState.GameRanking;
 			
-			m_AnimType = SETNAMEANIMAION.SETNAME_END;
+			m_AnimType = SETNAMEANIMATION.SETNAME_END;
 			m_RunCallBack = true;
 			
 			// Shrinks back to the same 0.5 scale the panel started at in initUI, so the next show
@@ -82,12 +82,12 @@ namespace AssemblyCSharp
 			                iTween.Hash ("scale", m_TargetScale, "time", 0.4f, "easetype", iTween.EaseType.easeInBack));
 		}
 		
-		public void ButtonCancle(GameObject btn)
+		public void ButtonCancel(GameObject btn)
 		{
 			SoundMgr.Instance.PlaySound (GameDefine.SOUND_CLICK);
 			m_Target = GameState.GameStart;
 			
-			m_AnimType = SETNAMEANIMAION.SETNAME_END;
+			m_AnimType = SETNAMEANIMATION.SETNAME_END;
 			m_RunCallBack = true;
 			
 			m_TargetScale = new Vector3 (0.5f, 0.5f, 1.0f);
@@ -106,7 +106,7 @@ namespace AssemblyCSharp
 			m_Tishi.gameObject.SetActive(false);
 			if(show)
 			{
-				m_AnimType = SETNAMEANIMAION.SETNAME_START;
+				m_AnimType = SETNAMEANIMATION.SETNAME_START;
 				m_RunCallBack = true;
 				m_TargetScale = Vector3.one;
 				iTween.ScaleTo (m_Temp.gameObject, 
@@ -116,7 +116,7 @@ namespace AssemblyCSharp
 
 		private void OnFadeOutFinished()
 		{
-			if(m_AnimType == SETNAMEANIMAION.SETNAME_END )
+			if(m_AnimType == SETNAMEANIMATION.SETNAME_END )
 			{
 				ShowWindow(false);
 				// GameNone means no pending target, so the state is left alone.
@@ -127,7 +127,7 @@ namespace AssemblyCSharp
 				}
 
 			}
-			m_AnimType = SETNAMEANIMAION.SETNAME_IDLE;
+			m_AnimType = SETNAMEANIMATION.SETNAME_IDLE;
 			m_Target = GameState.GameNone;
 			m_RunCallBack=false;
 		}

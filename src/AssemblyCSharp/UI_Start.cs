@@ -15,8 +15,8 @@ namespace AssemblyCSharp
 		/// Five heart icons, one for each life that refills over time. The count is capped at 5
 		/// everywhere in this class.
 		/// </summary>
-		private Transform[] life_heard = new Transform[5];
-		private Transform[] tools_bage = new Transform[3];
+		private Transform[] life_heart = new Transform[5];
+		private Transform[] tools_badge = new Transform[3];
 		public UI_Start()
 		{
 		}
@@ -35,23 +35,23 @@ namespace AssemblyCSharp
 			m_window = UIMgr.Instance.transform.Find ("Camera/start/Panel");
 			for(int i=0;i<3;i++)
 			{
-				tools_bage[i] = m_window.Find("package"+i+"/number");
+				tools_badge[i] = m_window.Find("package"+i+"/number");
 
 			}
 			diamonds = new NumberShow_Incrementing();
 			diamonds.setUIlabel(m_window.Find("Sp_diamondsB/Lbl_diamondsL").GetComponent<UILabel>() );
 			life = new NumberShow_Incrementing();
 			life.setUIlabel(m_window.Find("lifePanel/Lbl_heart").GetComponent<UILabel>() );
-			for(int i=0;i<life_heard.Length;i++)
+			for(int i=0;i<life_heart.Length;i++)
 			{
-				life_heard[i] = m_window.Find("heard"+(i+1) );
+				life_heart[i] = m_window.Find("heard"+(i+1) );
 				if(DataManager.Instance.myLifeTime >= i+1)
 				{
-					life_heard[i].gameObject.SetActive(true);
+					life_heart[i].gameObject.SetActive(true);
 				}
 				else
 				{
-					life_heard[i].gameObject.SetActive(false);
+					life_heart[i].gameObject.SetActive(false);
 				}
 			}
 			
@@ -145,30 +145,30 @@ namespace AssemblyCSharp
 		{
 			if(DataManager.Instance.packageNum1 > 0)
 			{
-				tools_bage[0].gameObject.SetActive(true);
-				tools_bage[0].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.packageNum1;
+				tools_badge[0].gameObject.SetActive(true);
+				tools_badge[0].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.packageNum1;
 			}
 			else
 			{
-				tools_bage[0].gameObject.SetActive(false);
+				tools_badge[0].gameObject.SetActive(false);
 			}
 			if(DataManager.Instance.packageNum2 > 0)
 			{
-				tools_bage[1].gameObject.SetActive(true);
-				tools_bage[1].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.packageNum2;
+				tools_badge[1].gameObject.SetActive(true);
+				tools_badge[1].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.packageNum2;
 			}
 			else
 			{
-				tools_bage[1].gameObject.SetActive(false);
+				tools_badge[1].gameObject.SetActive(false);
 			}
 			if(DataManager.Instance.packageNum3 > 0)
 			{
-				tools_bage[2].gameObject.SetActive(true);
-				tools_bage[2].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.packageNum3;
+				tools_badge[2].gameObject.SetActive(true);
+				tools_badge[2].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + DataManager.Instance.packageNum3;
 			}
 			else
 			{
-				tools_bage[2].gameObject.SetActive(false);
+				tools_badge[2].gameObject.SetActive(false);
 			}
 		}
 
@@ -236,16 +236,16 @@ namespace AssemblyCSharp
 
 		public void UpdateLife()
 		{
-			for(int i=0;i<life_heard.Length;i++)
+			for(int i=0;i<life_heart.Length;i++)
 			{
-				life_heard[i] = m_window.Find("heard"+(i+1) );
+				life_heart[i] = m_window.Find("heard"+(i+1) );
 				if(DataManager.Instance.myLifeTime >= i+1)
 				{
-					life_heard[i].gameObject.SetActive(true);
+					life_heart[i].gameObject.SetActive(true);
 				}
 				else
 				{
-					life_heard[i].gameObject.SetActive(false);
+					life_heart[i].gameObject.SetActive(false);
 				}
 			}
 		}
@@ -259,26 +259,26 @@ namespace AssemblyCSharp
 			switch (nChoose) {
 			case 0:
 				if (DataManager.Instance.packageNum1 > 0) {
-					tools_bage [0].gameObject.SetActive (true);
-					tools_bage [0].FindChild ("Lbl_heart").GetComponent<UILabel> ().text = string.Empty + DataManager.Instance.packageNum1;
+					tools_badge [0].gameObject.SetActive (true);
+					tools_badge [0].FindChild ("Lbl_heart").GetComponent<UILabel> ().text = string.Empty + DataManager.Instance.packageNum1;
 				}  else {
-					tools_bage [0].gameObject.SetActive (false);
+					tools_badge [0].gameObject.SetActive (false);
 				}
 				break;
 			case 1:
 				if (DataManager.Instance.packageNum2 > 0) {
-					tools_bage [1].gameObject.SetActive (true);
-					tools_bage [1].FindChild ("Lbl_heart").GetComponent<UILabel> ().text = string.Empty + DataManager.Instance.packageNum2;
+					tools_badge [1].gameObject.SetActive (true);
+					tools_badge [1].FindChild ("Lbl_heart").GetComponent<UILabel> ().text = string.Empty + DataManager.Instance.packageNum2;
 				}  else {
-					tools_bage [1].gameObject.SetActive (false);
+					tools_badge [1].gameObject.SetActive (false);
 				}
 				break;
 			case 2:
 				if (DataManager.Instance.packageNum3 > 0) {
-					tools_bage [2].gameObject.SetActive (true);
-					tools_bage [2].FindChild ("Lbl_heart").GetComponent<UILabel> ().text = string.Empty + DataManager.Instance.packageNum3;
+					tools_badge [2].gameObject.SetActive (true);
+					tools_badge [2].FindChild ("Lbl_heart").GetComponent<UILabel> ().text = string.Empty + DataManager.Instance.packageNum3;
 				}  else {
-					tools_bage [2].gameObject.SetActive (false);
+					tools_badge [2].gameObject.SetActive (false);
 				}
 				break;
 			}
@@ -322,24 +322,24 @@ namespace AssemblyCSharp
 				// The badge hides when that would reach 0.
 				if (DataManager.Instance.packageNum1 - 1 > 0)
 				{
-					tools_bage[0].gameObject.SetActive(true);
-					tools_bage[0].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum1 - 1);
+					tools_badge[0].gameObject.SetActive(true);
+					tools_badge[0].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum1 - 1);
 				} 
 				else
 				{
-					tools_bage[0].gameObject.SetActive(false);
+					tools_badge[0].gameObject.SetActive(false);
 				}
 			}
 			else
 			{
 				if (DataManager.Instance.packageNum1 > 0)
 				{
-					tools_bage[0].gameObject.SetActive(true);
-					tools_bage[0].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum1);
+					tools_badge[0].gameObject.SetActive(true);
+					tools_badge[0].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum1);
 				} 
 				else
 				{
-					tools_bage[0].gameObject.SetActive(false);
+					tools_badge[0].gameObject.SetActive(false);
 				}
 			}
 
@@ -375,24 +375,24 @@ namespace AssemblyCSharp
 			{
 				if (DataManager.Instance.packageNum2 - 1 > 0)
 				{
-					tools_bage[1].gameObject.SetActive(true);
-					tools_bage[1].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum2 - 1);
+					tools_badge[1].gameObject.SetActive(true);
+					tools_badge[1].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum2 - 1);
 				} 
 				else
 				{
-					tools_bage[1].gameObject.SetActive(false);
+					tools_badge[1].gameObject.SetActive(false);
 				}
 			}
 			else
 			{
 				if (DataManager.Instance.packageNum2 > 0)
 				{
-					tools_bage[1].gameObject.SetActive(true);
-					tools_bage[1].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum2);
+					tools_badge[1].gameObject.SetActive(true);
+					tools_badge[1].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum2);
 				} 
 				else
 				{
-					tools_bage[1].gameObject.SetActive(false);
+					tools_badge[1].gameObject.SetActive(false);
 				}
 			}
 			
@@ -428,24 +428,24 @@ namespace AssemblyCSharp
 			{
 				if (DataManager.Instance.packageNum3 - 1 > 0)
 				{
-					tools_bage[2].gameObject.SetActive(true);
-					tools_bage[2].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum3 - 1);
+					tools_badge[2].gameObject.SetActive(true);
+					tools_badge[2].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum3 - 1);
 				} 
 				else
 				{
-					tools_bage[2].gameObject.SetActive(false);
+					tools_badge[2].gameObject.SetActive(false);
 				}
 			}
 			else
 			{
 				if (DataManager.Instance.packageNum3 > 0)
 				{
-					tools_bage[2].gameObject.SetActive(true);
-					tools_bage[2].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum3);
+					tools_badge[2].gameObject.SetActive(true);
+					tools_badge[2].FindChild("Lbl_heart").GetComponent<UILabel>().text = string.Empty + (DataManager.Instance.packageNum3);
 				} 
 				else
 				{
-					tools_bage[2].gameObject.SetActive(false);
+					tools_badge[2].gameObject.SetActive(false);
 				}
 			}
 
@@ -524,7 +524,7 @@ namespace AssemblyCSharp
 
 			SoundMgr.Instance.PlaySound (GameDefine.SOUND_CLICK);
 			ShowWindow (false);
-			UIMgr.Instance.GteIndexListFromHttp ();
+			UIMgr.Instance.GetIndexListFromHttp ();
 			Game.Instance.ChangeState (GameState.LuckDraw);
 
 		}
@@ -546,7 +546,7 @@ namespace AssemblyCSharp
 		{
 			if(show)
 			{
-				FruitMgr.Instance.DestoryAllFruits();
+				FruitMgr.Instance.DestroyAllFruits();
 				m_window.Find("Panel_Set/btn_Effect").GetComponent<UIToggle>().value = DataManager.Instance.Effect;
 				m_window.Find("Panel_Set/btn_Music").GetComponent<UIToggle>().value = DataManager.Instance.Music;
 				SoundMgr.Instance.SetBgMusic (DataManager.Instance.Music);

@@ -15,7 +15,7 @@ namespace AssemblyCSharp
 		{
 			m_window = UIMgr.Instance.transform.FindChild("Camera/buyDiamonds/Panel");
 
-			UIEventListener.Get(m_window.FindChild("Button_cancl").gameObject).onClick += cancal;
+			UIEventListener.Get(m_window.FindChild("Button_cancl").gameObject).onClick += cancel;
 
 			UIEventListener.Get(m_window.FindChild("Button_1").gameObject).onClick += OnBuy1CallBack;
 			UIEventListener.Get(m_window.FindChild("Button_2").gameObject).onClick += OnBuy2CallBack;
@@ -73,7 +73,7 @@ namespace AssemblyCSharp
 		{
 			DataManager.Instance.Diamonds+= 1899;
 		}
-		public void cancal(GameObject btn)
+		public void cancel(GameObject btn)
 		{
 			ShowWindow(false);
 		}

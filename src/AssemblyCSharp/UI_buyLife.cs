@@ -16,10 +16,10 @@ namespace AssemblyCSharp
 			m_window = UIMgr.Instance.transform.FindChild("Camera/buyLife/Panel");
 
 			UIEventListener.Get(m_window.FindChild("Button_ok").gameObject).onClick += OK;
-			UIEventListener.Get(m_window.FindChild("Button_cancl").gameObject).onClick += cancal;
+			UIEventListener.Get(m_window.FindChild("Button_cancl").gameObject).onClick += cancel;
 		}
 
-		public void cancal(GameObject btn)
+		public void cancel(GameObject btn)
 		{
 			ShowWindow(false);
 		}

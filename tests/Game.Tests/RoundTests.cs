@@ -77,13 +77,13 @@ public class RoundTests
 	public void AComboPutsABombOnANewFruitAndClearingItShakesTheCamera()
 	{
 		Play.Round("packageNum1", 1);
-		DataManager.Instance.toolsBomm = 1;
+		DataManager.Instance.toolsBomb = 1;
 		DataManager.Instance.Carom = 4;
 		Play.Link();
 		Play.Do("wait 1.5");
 		Plus bomb = FruitMgr.Instance.GetComponentsInChildren<Plus>().Single(p => p.gameObject.activeInHierarchy);
 		Assert.Equal(PlusType.BigBomb, bomb.m_plusType);
-		Assert.Equal(0, DataManager.Instance.toolsBomm);
+		Assert.Equal(0, DataManager.Instance.toolsBomb);
 
 		Fruit carrier = bomb.transform.parent.GetComponent<Fruit>();
 		foreach (Fruit n in FruitMgr.Instance.GetAdjacentFruits(carrier))
@@ -165,7 +165,7 @@ public class RoundScreensTests
 		Play.Do("click " + Start + "Button_start", "wait 4");
 		Assert.Equal(1, DataManager.Instance.packageNum2);
 		Assert.Equal(GameState.Gameing, Game.Instance.GameNowState);
-		Assert.Equal(new[] { 1, 0, 1 }, new[] { DataManager.Instance.toolsBomm, DataManager.Instance.toolsCrossBomm, DataManager.Instance.toolsThreeType });
+		Assert.Equal(new[] { 1, 0, 1 }, new[] { DataManager.Instance.toolsBomb, DataManager.Instance.toolsCrossBomb, DataManager.Instance.toolsThreeType });
 		Assert.Equal(70f, GlobalVars.TIME_LIMIT);
 		Assert.True(Game.Instance.CountDown > 68);
 		Assert.All(FruitMgr.Instance.GetComponentsInChildren<Fruit>(), f => Assert.True((int)f.Type < 3));
@@ -221,7 +221,7 @@ public class RoundScreensTests
 		Assert.Equal(0, DataManager.Instance.packageNum2);
 		Assert.Equal(GameState.Gameing, Game.Instance.GameNowState);
 		Assert.Equal(score, Game.Instance.Score);
-		Assert.Equal(1, DataManager.Instance.toolsBomm);
+		Assert.Equal(1, DataManager.Instance.toolsBomb);
 		Assert.InRange(Game.Instance.CountDown, left + 8.5f, left + 10);
 		// The three-type tool refills the board with three types.
 		Assert.All(FruitMgr.Instance.GetComponentsInChildren<Fruit>(), f => Assert.True((int)f.Type < 3));

@@ -25,7 +25,7 @@ public class RuleTests
 		Play.Round();
 		Fruit centre = FruitMgr.Instance.GetFruits(3, 3);
 		int near = FruitMgr.Instance.GetComponentsInChildren<Fruit>().Count(f => Vector3.Distance(f.transform.position, centre.transform.position) < 2.08f);
-		FruitMgr.Instance.PlusBigBom(centre);
+		FruitMgr.Instance.PlusBigBomb(centre);
 		Assert.Equal(near * 40, Game.Instance.Score);
 		Play.Do("wait 1.5");
 		Assert.Equal(49, Play.ShownFruits());
@@ -51,13 +51,13 @@ public class RuleTests
 		Assert.Equal(1, d.packageNum3);
 		Play.Do("click UIMgr/Camera/start/Panel/package2", "click UIMgr/Camera/start/Panel/Button_start", "wait 4");
 		Assert.Equal(0, d.packageNum3);
-		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { d.toolsBomm, d.toolsCrossBomm, d.toolsThreeType, d.toolsScoreUp });
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { d.toolsBomb, d.toolsCrossBomb, d.toolsThreeType, d.toolsScoreUp });
 		Assert.Equal(70f, GlobalVars.TIME_LIMIT);
 		Assert.Equal(10f, d.ThreeTypeTime);
 
 		Play.Do("click UIMgr/Camera/Upper/Panel/Button", "click " + Tool + "btn_PkgTime", "click " + Tool + "btn_Start");
 		Assert.Equal(0, d.packageNum2);
-		Assert.Equal(new[] { 2, 1, 2, 1 }, new[] { d.toolsBomm, d.toolsCrossBomm, d.toolsThreeType, d.toolsScoreUp });
+		Assert.Equal(new[] { 2, 1, 2, 1 }, new[] { d.toolsBomb, d.toolsCrossBomb, d.toolsThreeType, d.toolsScoreUp });
 		Assert.Equal(80f, GlobalVars.TIME_LIMIT);
 		// A second three-type tool adds its ten seconds to the running one.
 		Assert.Equal(20f, d.ThreeTypeTime);
