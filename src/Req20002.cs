@@ -44,9 +44,9 @@ public class Req20002
 			jsonStatistics.Add("ThirdSuc", DataManager.Instance.ThirdSuc);
 			jsonStatistics.Add("ThirdAll", DataManager.Instance.ThirdSuc + DataManager.Instance.ThirdFai);
 			
-			string str2 = jsonStatistics.ToString();
-			PlayerPrefs.SetString("" + itemKey, str2);
-			return str2;
+			string statistics = jsonStatistics.ToString();
+			PlayerPrefs.SetString("" + itemKey, statistics);
+			return statistics;
 		}
 		
 		return PlayerPrefs.GetString("" + (itemKey - 1));

@@ -12,10 +12,10 @@ public class Resp19002
 		XElement head = ele.Element("head");
 		XElement id = head.Element("id");
 		
-		string id19001 = id.Value;
-		Debug.Log("<Resp19002><Create><id>" + id19001);
+		string id19002 = id.Value;
+		Debug.Log("<Resp19002><Create><id>" + id19002);
 		
-		if (id19001 == "19002")
+		if (id19002 == "19002")
 		{
 			
 			XElement body = ele.Element("body");
@@ -30,7 +30,7 @@ public class Resp19002
 				DataManager.Instance.RankList.Add(item);
 			}
 		}
-		return id19001;
+		return id19002;
 	}
 	
 	

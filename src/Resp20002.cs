@@ -12,10 +12,10 @@ public class Resp20002 : IResp
 		XElement head = ele.Element("head");
 		XElement id = head.Element("id");
 		
-		string id19001 = id.Value;
-		Debug.Log("<Resp20002><Create><id>" + id19001);
+		string id20002 = id.Value;
+		Debug.Log("<Resp20002><Create><id>" + id20002);
 		
-		if (id19001 == "21001")
+		if (id20002 == "21001")
 		{
 			int itemKey = 20001;
 
@@ -27,7 +27,7 @@ public class Resp20002 : IResp
 			PlayerPrefs.DeleteKey("" + (itemKey - 1));
 
 		}
-		return id19001;
+		return id20002;
 	}
 	
 	

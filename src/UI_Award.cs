@@ -38,49 +38,49 @@ public class UI_Award
 			// NullReferenceException.
 			m_Award.gameObject.SetActive(false);
 		}else{
-			Transform obj = m_Transform.Find("Label_Count");
+			Transform countLabel = m_Transform.Find("Label_Count");
 			// Icons and counts must match what rundComplete grants: 3, 5 and 8 give 10, 3 and 50
 			// diamonds, 2 and 7 give one and two lives. Other IDs leave the label and icon
 			// unchanged.
 			switch(DataManager.Instance.AwardID){
 				//包裹
 				case 1:
-					obj.GetComponent<UILabel>().text = "*1";
+					countLabel.GetComponent<UILabel>().text = "*1";
 					m_Transform.Find("Package1").gameObject.SetActive(true);
 					m_Award = m_Transform.Find("Package1");
 					break;
 				case 2:
-					obj.GetComponent<UILabel>().text = "*1";
+					countLabel.GetComponent<UILabel>().text = "*1";
 					m_Transform.Find("Energy").gameObject.SetActive(true);
 					m_Award = m_Transform.Find("Energy");
 					break;
 				case 3:
-					obj.GetComponent<UILabel>().text = "*10";
+					countLabel.GetComponent<UILabel>().text = "*10";
 					m_Transform.Find("Diamond").gameObject.SetActive(true);
 					m_Award = m_Transform.Find("Diamond");
 					break;
 				case 4:
-					obj.GetComponent<UILabel>().text = "*1";
+					countLabel.GetComponent<UILabel>().text = "*1";
 					m_Transform.Find("Package3").gameObject.SetActive(true);
 					m_Award = m_Transform.Find("Package3");
 					break;
 				case 5:
-					obj.GetComponent<UILabel>().text = "*3";
+					countLabel.GetComponent<UILabel>().text = "*3";
 					m_Transform.Find("Diamond").gameObject.SetActive(true);
 					m_Award = m_Transform.Find("Diamond");
 					break;
 			     case 6:
-				    obj.GetComponent<UILabel>().text = "*1";
+				    countLabel.GetComponent<UILabel>().text = "*1";
 				    m_Transform.Find("Package2").gameObject.SetActive(true);
 				    m_Award = m_Transform.Find("Package2");
 				    break;
 				case 7:
-				    obj.GetComponent<UILabel>().text = "*2";
+				    countLabel.GetComponent<UILabel>().text = "*2";
 				    m_Transform.Find("Energy").gameObject.SetActive(true);
 				    m_Award = m_Transform.Find("Energy");
 				    break;
 				case 8:
-				    obj.GetComponent<UILabel>().text = "*50";
+				    countLabel.GetComponent<UILabel>().text = "*50";
 				    m_Transform.Find("Diamond").gameObject.SetActive(true);
 				    m_Award = m_Transform.Find("Diamond");
 				    break;

@@ -7,9 +7,9 @@ public class UVani : MonoBehaviour {
 	private int uvAnimationTileX=8;
 	private int uvAnimationTileY=1;
 	/// <summary>
-	/// Used as seconds per frame: 8 tiles × 0.0375 s gives a 0.3 s run.
+	/// 8 tiles × 0.0375 s gives a 0.3 s run.
 	/// </summary>
-	private float framesPerSecond=0.0375f;
+	private float secondsPerFrame=0.0375f;
 	
 	void Start () {
 		m_RunAnimation=true;
@@ -20,10 +20,10 @@ public class UVani : MonoBehaviour {
 		if(!m_RunAnimation)
 			return;
 		
-		int index =(int)(AllTime/framesPerSecond);
+		int index =(int)(AllTime/secondsPerFrame);
 		SetOffset(index);
 		AllTime+=Time.deltaTime;
-		if(AllTime>uvAnimationTileX*uvAnimationTileY*framesPerSecond)
+		if(AllTime>uvAnimationTileX*uvAnimationTileY*secondsPerFrame)
 			m_RunAnimation=false;
 	}
 	

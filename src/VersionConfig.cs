@@ -21,13 +21,13 @@ public class VersionConfig
 		
 		Debug.Log(xml);
 		
-		XElement chable = xml.Root;
+		XElement root = xml.Root;
 		
-		Version = chable.Element("version").Value;
+		Version = root.Element("version").Value;
 		
-		Version2 = chable.Element("displayversion").Value;
+		Version2 = root.Element("displayversion").Value;
 		
-		Debug.Log(chable);
+		Debug.Log(root);
 	}
 	
 	 /// <summary>

@@ -47,16 +47,16 @@ namespace AssemblyCSharp
 		{
 		}
 
-		public void BuyItem(string str)
+		public void BuyItem(string payCode)
 		{
 			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 			Debug.Log("aaaaaaaaaaaaBuyItem");
-			jo.Call("BuyItem",str);
+			jo.Call("BuyItem",payCode);
 		}
 
 
-		public void BuyItemSucceedCallBack(string str)
+		public void BuyItemSucceedCallBack(string orderNo)
 		{
 		Debug.Log("aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaBuyItemCallBack" + DataManager.Instance.ItemKey);
 			switch(DataManager.Instance.ItemKey)
@@ -143,12 +143,12 @@ namespace AssemblyCSharp
 			}
 
 
-			SendToHttp(str,DataManager.Instance.BillingNo,DataManager.Instance.TradeMoney,"1","SUCCESS","",
+			SendToHttp(orderNo,DataManager.Instance.BillingNo,DataManager.Instance.TradeMoney,"1","SUCCESS","",
 			           "",DataManager.Instance.GUID);
 			
 		}
 		
-		public void BuyItemFailCallBack(string str)
+		public void BuyItemFailCallBack(string result)
 		{
 		Debug.Log("aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaBuyItemCallBack" + DataManager.Instance.ItemKey);
 			if (DataManager.Instance.StateBeforeBuy != GameState.GameNone)
@@ -203,7 +203,7 @@ namespace AssemblyCSharp
 			UIMgr.Instance.ControlTime(true);
 			
 			
-			SendToHttp("0",DataManager.Instance.BillingNo,DataManager.Instance.TradeMoney,"0",str,"",
+			SendToHttp("0",DataManager.Instance.BillingNo,DataManager.Instance.TradeMoney,"0",result,"",
 			           "",DataManager.Instance.GUID);
 			
 		}
@@ -221,7 +221,7 @@ namespace AssemblyCSharp
 			StartCoroutine(utils.POST(url, post_arg, HttpCallBack));
 		}
 		
-		public void HttpCallBack(string str)
+		public void HttpCallBack(string content)
 		{
 			Debug.Log("trade");
 			

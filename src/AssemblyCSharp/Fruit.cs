@@ -142,7 +142,7 @@ namespace AssemblyCSharp
 			
 		}
 
-		public void Duwa(){
+		public void Bounce(){
 			iTween.ScaleFrom(gameObject,new Vector3(1.2f,1.2f,1),0.5f);
 		}
 		
@@ -321,8 +321,8 @@ namespace AssemblyCSharp
 			// Carom is checked in order 10, 5, 8: at Carom 40, only the 10 branch runs, with about
 			// a 30% roll (values 1 to 30 of 1 to 99), and no tool is used.
 			if (DataManager.Instance.Carom % 10 == 0) {
-				int ra = UnityEngine.Random.Range(1,100);
-				if(ra<31){
+				int roll = UnityEngine.Random.Range(1,100);
+				if(roll<31){
 				GetMyPlus().Init_PlusBigBomb();
 				}
 			} else if (DataManager.Instance.Carom % 5 == 0 && DataManager.Instance.toolsBomb > 0) {

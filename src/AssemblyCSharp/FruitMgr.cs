@@ -161,14 +161,14 @@ namespace AssemblyCSharp
 
 			// A world-space radius: every fruit whose centre is closer than this is cleared,
 			// including the bomb fruit itself.
-			const float diameter = 2.08f;
+			const float radius = 2.08f;
 			DestroyListItem list = GetDestroyList ();
 			foreach (Fruit FruitNew in m_AllFruits) {
 
 
 				var distance= Vector3.Distance(FruitNew.transform.position, fruit.transform.position);
 
-				if (diameter > distance) {
+				if (radius > distance) {
 					if(!m_DestroyFruits.Contains (FruitNew)){
 						list.AddFruits (FruitNew);
 					}
@@ -181,14 +181,14 @@ namespace AssemblyCSharp
 
 		public void PlusSmallBomb(Fruit fruit){
 
-			const float diameter = 1.14f;
+			const float radius = 1.14f;
 			DestroyListItem list = GetDestroyList ();
 			foreach (Fruit FruitNew in m_AllFruits) {
 
 
 				var distance= Vector3.Distance(FruitNew.transform.position, fruit.transform.position);
 
-				if (diameter > distance) {
+				if (radius > distance) {
 					if(!m_DestroyFruits.Contains (FruitNew)){
 						list.AddFruits (FruitNew);
 					}

@@ -158,11 +158,11 @@ public class UIMgr : MonoBehaviour
 	/// <summary>
 	/// 测试名字时，发送名字和获取索引
 	/// </summary>
-	public void CheckNameFromHttp(string cname, string ctype)
+	public void CheckNameFromHttp(string cname, string cscore)
 	{
 		Req19001 request19001 = new Req19001 ();
 		string url = DataManager.Instance.gameserver + "/Ranking?";
-		Dictionary<string, string> para = request19001.Create(cname,ctype,DataManager.Instance.GUID);
+		Dictionary<string, string> para = request19001.Create(cname,cscore,DataManager.Instance.GUID);
 		StartCoroutine(utils.POST(url, para, (string content) =>{
 			CheckNameFromHttpCallBack (content);
 		}));
@@ -198,8 +198,8 @@ public class UIMgr : MonoBehaviour
 	{
 		Resp19002 resp19002 = new Resp19002 ();
 		
-		string str = resp19002.Create(content);
-		Debug.Log("排行榜获取回调：" + str);
+		string id = resp19002.Create(content);
+		Debug.Log("排行榜获取回调：" + id);
 		m_uiRank.InitRankList ();
 	}
 	#endregion
@@ -308,8 +308,8 @@ public class UIMgr : MonoBehaviour
 	private void CheckNameFromHttpCallBack(string content)
 	{
 		Resp19001 resp19001 = new Resp19001 ();
-		string str = resp19001.Create(content);
-		if(str.Equals("19001")){
+		string id = resp19001.Create(content);
+		if(id.Equals("19001")){
 			Debug.Log("<o is Model19001>");
 			m_nameRetries = 0;
 			m_uiRank.UpdataMy ();
@@ -329,8 +329,8 @@ public class UIMgr : MonoBehaviour
 		Debug.Log ("aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaSetRankCallBack");
 
 		Resp19001 resp19001 = new Resp19001 ();
-		string str = resp19001.Create(content);
-		if(str.Equals("19001"))
+		string id = resp19001.Create(content);
+		if(id.Equals("19001"))
 		{
 			m_rankRetries = 0;
 			m_uiStart.SetRank();
@@ -429,9 +429,9 @@ public class UIMgr : MonoBehaviour
 	public void SendContextFromHttpCallBack(string content)
 	{
 		Resp20002 resp20002 = new Resp20002 ();
-		string str = resp20002.Create(content);
+		string id = resp20002.Create(content);
 		// Any other reply ends the chain.
-		if(str.Equals("21001")){
+		if(id.Equals("21001")){
 			//发送成功，再重新发送
 			SendContextFromHttp();
 		}
@@ -515,8 +515,8 @@ public class UIMgr : MonoBehaviour
 		public UILabel m_ShowUI ;	// 界面显示
 		private int m_score_data	;	// 传过来的数据
 		private int m_Score_Show;	// 真正用来显示的数据(分数-floatting)
-		private int m_temp;
-		private int m_i;
+		private int m_step;
+		private int m_stepCount;
 		// 得到传过来的数据
 		public void setNumber(int data) {
 			m_score_data = data;
@@ -531,8 +531,8 @@ public class UIMgr : MonoBehaviour
 		/// </summary>
 		public void rStart() {
 			m_Score_Show = 0;
-			m_temp = 1;
-			m_i = 0;
+			m_step = 1;
+			m_stepCount = 0;
 		}
 
 		/// <summary>
@@ -542,18 +542,18 @@ public class UIMgr : MonoBehaviour
 		/// </summary>
 		public void update() {
 			if (m_Score_Show < m_score_data) {
-				m_i++;
-				if(m_i >= 10){
-					m_temp = m_temp * 10 + 1;
-					m_i = 0;
+				m_stepCount++;
+				if(m_stepCount >= 10){
+					m_step = m_step * 10 + 1;
+					m_stepCount = 0;
 				}
-				m_Score_Show += m_temp;
+				m_Score_Show += m_step;
 				if(m_Score_Show > m_score_data){
 					m_Score_Show = m_score_data;
 				}
 				m_ShowUI.text = m_Score_Show.ToString();
 			}else{
-				m_temp = 1;
+				m_step = 1;
 				m_Score_Show = m_score_data;
 				m_ShowUI.text = m_Score_Show.ToString();
 			}

@@ -199,38 +199,38 @@ namespace AssemblyCSharp
 
 			// Elapsed time since StartTime plus the carried remainder. For example, 320 s elapsed
 			// plus 40 carried gives 360: one life is added and 60 s is carried over.
-			int temp = (int )(System.DateTime.Now-System.DateTime.Parse(PlayerPrefs.GetString("StartTime")) ).TotalSeconds + PlayerPrefs.GetInt("Second");
+			int elapsed = (int )(System.DateTime.Now-System.DateTime.Parse(PlayerPrefs.GetString("StartTime")) ).TotalSeconds + PlayerPrefs.GetInt("Second");
 			
-			if(temp >= 300)
+			if(elapsed >= 300)
 			{
 				// StartTime is reset to now and the remainder is kept in Second, so partial
 				// progress toward the next life is not lost.
 				PlayerPrefs.SetString("StartTime",System.DateTime.Now.ToString());
-				PlayerPrefs.SetInt("Second",temp%300);
+				PlayerPrefs.SetInt("Second",elapsed%300);
 				// Several lives can be earned while the app is closed, for example 700 s gives 2
 				// lives, but the total is capped at 5.
-				if(DataManager.Instance.myLifeTime + temp/300 >= 5)
+				if(DataManager.Instance.myLifeTime + elapsed/300 >= 5)
 				{
 					DataManager.Instance.myLifeTime = 5;
 				}
 				else
 				{
-					DataManager.Instance.myLifeTime = DataManager.Instance.myLifeTime + temp/300;
+					DataManager.Instance.myLifeTime = DataManager.Instance.myLifeTime + elapsed/300;
 				}
 				UpdateLife();
 				// The label is shown from the new StartTime and Second, MAX at full lives.
 				UpdateTime();
 				return;
 			}
-			// Adds a leading zero to seconds below 10. For example, temp 250 gives 50 s left,
-			// shown as 0:50, and temp 295 gives 5 s left, shown as 0:05.
-			if ((300 - temp) % 60 >= 10)
+			// Adds a leading zero to seconds below 10. For example, elapsed 250 gives 50 s left,
+			// shown as 0:50, and elapsed 295 gives 5 s left, shown as 0:05.
+			if ((300 - elapsed) % 60 >= 10)
 			{
-				m_window.Find("lifePanel/Label_Time").gameObject.GetComponent<UILabel>().text = string.Empty + (300 - temp) / 60 + ":" + (300 - temp) % 60;
+				m_window.Find("lifePanel/Label_Time").gameObject.GetComponent<UILabel>().text = string.Empty + (300 - elapsed) / 60 + ":" + (300 - elapsed) % 60;
 			}
 			else
 			{
-				m_window.Find("lifePanel/Label_Time").gameObject.GetComponent<UILabel>().text = string.Empty + (300 - temp) / 60 + ":0" + (300 - temp) % 60;
+				m_window.Find("lifePanel/Label_Time").gameObject.GetComponent<UILabel>().text = string.Empty + (300 - elapsed) / 60 + ":0" + (300 - elapsed) % 60;
 			}
 		}
 
