@@ -32,7 +32,7 @@ public class Lobby : MonoBehaviour {
 		GameObject lastHeader = (GameObject)GameObject.Instantiate(Resources.Load("CustomHeader"));
 		lastHeader.transform.parent = m_table.transform;
 		lastHeader.transform.localScale = new Vector3(1,1,1);
-		UILabel label = (UILabel)lastHeader.transform.FindChild("Label").GetComponent<UILabel>();
+		UILabel label = lastHeader.transform.FindChild("Label").GetComponent<UILabel>();
 		label.text = "Your Turn!!!";
 		for (int i = 0; i < 10; i++) {
 			GameObject item = (GameObject)GameObject.Instantiate(Resources.Load("item"));

@@ -29,12 +29,11 @@ public class Logo : MonoBehaviour
 		}
 		
 		string str = string.Empty;
-		int num = 32;
 		
 		//		GUID 只会由0-9 a-z  A-Z 这些字符组成。
 		
 		RandomNumberGenerator rdm = RandomNumberGenerator.Create();
-		for (int i = 0; i < num; ++i)
+		for (int i = 0; i < 32; ++i)
 		{
 			int temp = NextRandom(rdm, 2) % 2;
 			if (temp == 0)

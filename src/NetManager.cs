@@ -17,13 +17,11 @@ public class NetManager
 	
 	public IResp CreateResp19001 ()
 	{
-		IResp resp19001 = new Resp19001 ();
-		return resp19001;
+		return new Resp19001 ();
 	}
 	
 	public IResp CreateResp11 ()
 	{
-		IResp Resp11 = new Resp11 ();
-		return Resp11;
+		return new Resp11 ();
 	}
 }

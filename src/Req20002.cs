@@ -24,11 +24,10 @@ public class Req20002
 		{
 			VersionConfig vc = new VersionConfig();
 			vc.init();
-			string str = vc.GetVersion();
 
 
 			JsonObject jsonStatistics = new JsonObject();
-			jsonStatistics.Add("Version", str);
+			jsonStatistics.Add("Version", vc.GetVersion());
 			
 			jsonStatistics.Add("BombSuc", DataManager.Instance.BombSuc);
 			jsonStatistics.Add("BombAll", DataManager.Instance.BombSuc + DataManager.Instance.BombFai);

@@ -6,7 +6,7 @@ namespace AssemblyCSharp
 		private const float m_MinAlpha = 0f;
 		private const float m_MaxAlpha = 1f;
 		private const float m_AllTime = 30f;
-		private float alpha = 0f;
+		private float alpha = m_MinAlpha;
 		private float m_Delta = 0f;
 		/// <summary>
 		/// Starts as FADEIDLE, the first enum value.
@@ -26,7 +26,7 @@ namespace AssemblyCSharp
 			mWidget = this.GetComponent<UIWidget>();
 			mPanel = this.GetComponent<UIPanel>();
 			// Fixed step per frame, so a full fade takes 30 frames whatever the frame rate.
-			m_Delta = 1f/30f;
+			m_Delta = 1f/m_AllTime;
 			// Applies the starting alpha of 0 at once, so the background starts hidden.
 			Update();
 		}
@@ -49,7 +49,7 @@ namespace AssemblyCSharp
 		
 				if(alpha>=m_MaxAlpha)
 				{
-					alpha = 1f;
+					alpha = m_MaxAlpha;
 					m_FadeState = FADESTATE.FADEIDLE;
 				}
 				break;
@@ -58,7 +58,7 @@ namespace AssemblyCSharp
 		
 				if(alpha<=m_MinAlpha)
 				{
-					alpha = 0f;
+					alpha = m_MinAlpha;
 					m_FadeState = FADESTATE.FADEIDLE;
 				}
 				break;
@@ -73,12 +73,12 @@ namespace AssemblyCSharp
 		/// </summary>
 		public void FadeIn()
 		{
-			alpha = 0f;
+			alpha = m_MinAlpha;
 			m_FadeState = FADESTATE.FADEIN;
 		}
 		public void FadeOut()
 		{
-			alpha = 1f;
+			alpha = m_MaxAlpha;
 			m_FadeState = FADESTATE.FADEOUT;
 		}
 	private enum FADESTATE

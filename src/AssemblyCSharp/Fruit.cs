@@ -311,7 +311,7 @@ namespace AssemblyCSharp
 			if(index < 10){
 				SoundMgr.Instance.PlaySound("Sound_Select_"+index);
 			}else{
-				SoundMgr.Instance.PlaySound("Sound_Select_10");
+				SoundMgr.Instance.PlaySound(GameDefine.SOUND_SELECT_10);
 			}
 
 			FruitMgr.Instance.AddSelectedFruit(this);
@@ -341,13 +341,13 @@ namespace AssemblyCSharp
 			if (m_plus == null) {
 				GameObject plusGO = new GameObject ();
 				SpriteRenderer sr = plusGO.AddComponent<SpriteRenderer> ();
-				sr.sprite = CreateSprite("Plus"+1);
+				sr.sprite = CreateSprite("Plus1");
 				plusGO.transform.parent = transform;
 
 				plusGO.transform.localScale = new Vector3 (1, 1, 1);
 				plusGO.transform.localPosition = new Vector3 (0, 0, -1);
 
-				plusGO.name = "Plus"+1;
+				plusGO.name = "Plus1";
 
 				this.m_plus = plusGO.AddComponent<Plus> ();
 				m_plus.m_sprite = sr;

@@ -447,9 +447,7 @@ namespace AssemblyCSharp
 
 		public List<Fruit> GetAdjacentFruits(Fruit fruit)
 		{
-			List<Fruit> fruits = GetAdjacentFruits (fruit.Coord.Row, fruit.Coord.Column);
-
-			return fruits;
+			return GetAdjacentFruits (fruit.Coord.Row, fruit.Coord.Column);
 		}
 		
 		public List<Fruit> GetAdjacentFruits(int row, int column)
@@ -497,7 +495,6 @@ namespace AssemblyCSharp
 		public void Twinkle()
 		{
 			UIMgr.Instance.SetRed (true);
-			int num = 1;
 
 			foreach (Fruit fruit in m_CanTouchArr) {
 
@@ -523,7 +520,6 @@ namespace AssemblyCSharp
 				iTween.FadeTo (light,iTween.Hash("amount" , 0,"loopType",iTween.LoopType.pingPong
 				                                 ,"time",0.5));
 
-				num++;
 			}
 		}
 

@@ -625,9 +625,7 @@ namespace AssemblyCSharp
         // Update is called once per frame
         void Update()
         {
-            GameState state = GameNowState;
-
-            switch (state)
+            switch (GameNowState)
             {
                 case GameState.Gameing:
                     //倒计时

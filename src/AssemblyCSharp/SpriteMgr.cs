@@ -30,8 +30,7 @@ namespace AssemblyCSharp
 			for(int i=0; i<5; i++)
 			{
 				FruitType fruitType = (FruitType)i;
-				FruitSprites s;
-				s = new FruitSprites();
+				FruitSprites s = new FruitSprites();
 				s.Selected = CreateSprite("Selected_"+fruitType.ToString());
 				s.Unselected = CreateSprite("Unselected_"+fruitType.ToString());
 				s.Gray = CreateSprite("gray_"+fruitType.ToString());

@@ -578,14 +578,12 @@ public class UIMgr : MonoBehaviour
 			string str;
 			// Zero or negative scores show empty text.
 			if(score > 0){
-				GUIText text = m_showScore_big.GetComponent<GUIText> ();
 				str = "+" + score;
-				text.text = str;
+				m_showScore_big.GetComponent<GUIText> ().text = str;
 				m_showScore.GetComponent<GUIText> ().text = str;
 			}else{
-				GUIText text = m_showScore_big.GetComponent<GUIText> ();
 				str = string.Empty;
-				text.text = str;
+				m_showScore_big.GetComponent<GUIText> ().text = str;
 				m_showScore.GetComponent<GUIText> ().text = str;
 			}
 		}
@@ -602,9 +600,8 @@ public class UIMgr : MonoBehaviour
 				m_showScore_big.transform.position = pos;
 			}else if(iShowScore == showMax){
 				iShowScore ++;
-				GUIText text = m_showScore_big.GetComponent<GUIText> ();
 				string str = string.Empty;
-				text.text = str;
+				m_showScore_big.GetComponent<GUIText> ().text = str;
 				m_showScore.GetComponent<GUIText> ().text = str;
 			}
 		} 

@@ -4,7 +4,7 @@ using AssemblyCSharp;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game's HTTP jobs against the server stand-in on loopback.</summary>
+/// <summary>The game's HTTP requests against the server stand-in on loopback.</summary>
 public class ServerTests : WithServer
 {
 
